@@ -1,0 +1,81 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+
+/// <summary>
+/// Loads MainScene in mode 1 after a 1 s gaze dwell, the 2 key or a click.
+/// </summary>
+public class Game_Mode_1 : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler {
+    private bool on_point_enter;
+
+    private float time;
+
+    public Slider slider;
+
+    public AudioClip Select_Se;
+
+    private int se_Play;
+
+    // Use this for initialization
+    void Start () {
+        on_point_enter = false;
+        time = 0;
+        se_Play = 0;
+    }
+	
+	// Update is called once per frame
+	void Update () {
+        slider.value = time;
+
+        if (on_point_enter)
+        {
+            time = time + Time.deltaTime;
+        }
+        else if (!on_point_enter)
+        {
+            time = 0;
+        }
+
+        // Load and Mode set repeat every frame until the scene changes; Mode is static so it
+        // outlives the load.
+        if (time >= 1.0f)
+        {
+            if (se_Play == 0)
+            {
+                GetComponent<AudioSource>().PlayOneShot(Select_Se);
+                se_Play = 1;
+            }
+
+            SceneManager.LoadScene("MainScene");
+            Title_Manager.Mode = 1;//ゲームモードを1にする
+        }
+
+        if (Input.GetKeyDown(KeyCode.Alpha2))
+        {
+            GetComponent<AudioSource>().PlayOneShot(Select_Se);
+            SceneManager.LoadScene("MainScene");
+            Title_Manager.Mode = 1;//ゲームモードを1にする
+        }
+    }
+
+    public void OnPointerEnter(PointerEventData eventData)
+    {
+        on_point_enter = true;
+    }
+
+    public void OnPointerExit(PointerEventData eventData)
+    {
+        on_point_enter = false;
+    }
+
+    /// <summary>
+    /// Click entry point; same effect as the dwell and the key.
+    /// </summary>
+    public void MainScene()
+    {
+        GetComponent<AudioSource>().PlayOneShot(Select_Se);
+        SceneManager.LoadScene("MainScene");
+        Title_Manager.Mode = 1;//ゲームモードを1にする
+    }
+}
