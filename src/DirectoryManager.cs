@@ -2,8 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using TMPro;
-using Triple;
-using BayatGames;
+using SaveGameFree = BayatGames.SaveGameFree;
 using static UnityEngine.Debug;
 using File = System.IO.File;
 

@@ -45,7 +45,7 @@ public class DontDestroyObject : MonoBehaviour
 	
 	private void cmdprocess_Exited(object sender, System.EventArgs e){
 	
-		Debug.Log ("Event!");
+		UnityEngine.Debug.Log ("Event!");
 		cmdprocess.Dispose ();
 		cmdprocess = null;
 	}

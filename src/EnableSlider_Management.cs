@@ -28,9 +28,9 @@ public class EnableSlider_Management : MonoBehaviour
     {
         this.name = name;
         
-        // GeneralSetting.none means the value lives in SaveGame under the passed name, with 0
+        // GeneralSetting.None means the value lives in SaveGame under the passed name, with 0
         // (Off) as default.
-        if(this_Setting == GeneralSetting.none) value = SaveGame.Load<int>(this.name,0);
+        if(this_Setting == GeneralSetting.None) value = SaveGame.Load<int>(this.name,0);
         else value = int.Parse(SettingRepository.Load(this_Setting));
 
         enable_Slider.value = value;
@@ -59,7 +59,7 @@ public class EnableSlider_Management : MonoBehaviour
         // wholeNumbers is set, so the slider value is exactly 0 or 1 and the cast loses nothing.
         value = (int)enable_Slider.value;
 
-        if (this_Setting == GeneralSetting.none) SaveGame.Save(name, value);
+        if (this_Setting == GeneralSetting.None) SaveGame.Save(name, value);
         else SettingRepository.Save(this_Setting, value.ToString());
         
         Debug.Log("Enable slider Value Change");

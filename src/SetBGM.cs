@@ -1,6 +1,5 @@
 using BayatGames.SaveGameFree;
 using UnityEngine;
-using UnityEngine.Windows;
 using File = System.IO.File;
 
 public class SetBGM : MonoBehaviour

@@ -1,0 +1,773 @@
+// Stand-in for Unity's engine core (the player loop: objects, scenes, messages, coroutines, frames): state only.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Threading;
+using UnityEngine.SceneManagement;
+
+namespace UnityEngine
+{
+    internal static class Engine
+    {
+        internal const int PrefabScene = -2;
+        internal const int DontDestroyScene = -1;
+
+        internal static readonly List<GameObject> Objects = new List<GameObject>();
+        internal static readonly List<KeyValuePair<string, Action>> Scenes = new List<KeyValuePair<string, Action>>();
+        private static readonly Dictionary<int, int> s_SceneIndex = new Dictionary<int, int>();
+        private static readonly List<Coroutine> s_Coroutines = new List<Coroutine>();
+        private static readonly List<Object> s_Destroy = new List<Object>();
+        private static readonly List<Action> s_EndOfFrame = new List<Action>();
+        private static readonly Dictionary<Type, Dictionary<string, MethodInfo>> s_Messages = new Dictionary<Type, Dictionary<string, MethodInfo>>();
+        private static int s_NextScene;
+        private static int s_PendingLoad = -1;
+        private static bool s_QuitRequested;
+        private static double s_FixedTime;
+        private static GameObject s_MouseOver;
+
+        internal static bool Building;
+        internal static bool InFrame;
+        internal static bool Quitting;
+        internal static int ActiveScene;
+        internal static readonly FrameContext Context = new FrameContext();
+
+        // ---- objects ----
+
+        internal static void Register(GameObject go)
+        {
+            go.m_SceneHandle = ActiveScene;
+            Objects.Add(go);
+        }
+
+        // Live objects of the loaded scenes (and DontDestroyOnLoad), in creation order; no prefabs.
+        internal static IEnumerable<GameObject> SceneObjects()
+        {
+            foreach (GameObject go in Objects.ToArray())
+            {
+                if (go.IsAlive && !go.IsPrefab)
+                {
+                    yield return go;
+                }
+            }
+        }
+
+        // Components (or GameObjects) of a type: of active objects, or of all objects and prefabs.
+        internal static IEnumerable<Object> FindAll(Type type, bool everything)
+        {
+            foreach (GameObject go in Objects.ToArray())
+            {
+                if (!go.IsAlive || (!everything && (go.IsPrefab || !go.activeInHierarchy)))
+                {
+                    continue;
+                }
+                if (type.IsInstanceOfType(go))
+                {
+                    yield return go;
+                }
+                foreach (Component c in go.m_Components.ToArray())
+                {
+                    if (type.IsInstanceOfType(c) && c.IsAlive)
+                    {
+                        yield return c;
+                    }
+                }
+            }
+        }
+
+        internal static void Destroy(Object obj)
+        {
+            if (!ReferenceEquals(obj, null) && !s_Destroy.Contains(obj))
+            {
+                s_Destroy.Add(obj);
+            }
+        }
+
+        private static void DestroyPending()
+        {
+            while (s_Destroy.Count > 0)
+            {
+                Object[] batch = s_Destroy.ToArray();
+                s_Destroy.Clear();
+                foreach (Object obj in batch)
+                {
+                    DestroyNow(obj);
+                }
+            }
+            Objects.RemoveAll(go => go.m_Destroyed);
+        }
+
+        private static void DestroyNow(Object obj)
+        {
+            GameObject go = obj as GameObject;
+            Component component = obj as Component;
+            if (!ReferenceEquals(go, null))
+            {
+                if (!ReferenceEquals(go.m_Transform.m_Parent, null))
+                {
+                    go.m_Transform.m_Parent.m_Children.Remove(go.m_Transform);
+                    go.m_Transform.m_Parent = null;
+                }
+                MarkDestroyed(go);
+            }
+            else if (!ReferenceEquals(component, null) && !(component is Transform))
+            {
+                component.m_Destroyed = true;
+                if (!ReferenceEquals(component.m_GameObject, null))
+                {
+                    component.m_GameObject.m_Components.Remove(component);
+                }
+            }
+            else if (ReferenceEquals(component, null))
+            {
+                obj.m_Destroyed = true;
+            }
+            StopCoroutines(c => !c.m_Owner.IsAlive);
+        }
+
+        private static void MarkDestroyed(GameObject go)
+        {
+            go.m_Destroyed = true;
+            foreach (Component c in go.m_Components)
+            {
+                c.m_Destroyed = true;
+            }
+            foreach (Transform child in go.m_Transform.m_Children)
+            {
+                MarkDestroyed(child.m_GameObject);
+            }
+        }
+
+        internal static void DontDestroyOnLoad(Object target)
+        {
+            GameObject go = target as GameObject;
+            if (ReferenceEquals(go, null) && target is Component)
+            {
+                go = ((Component)target).gameObject;
+            }
+            if (ReferenceEquals(go, null))
+            {
+                return;
+            }
+            if (!ReferenceEquals(go.m_Transform.m_Parent, null))
+            {
+                Debug.LogWarning("DontDestroyOnLoad only works for root GameObjects or components on root GameObjects.");
+                return;
+            }
+            if (go.m_SceneHandle != PrefabScene)
+            {
+                go.m_SceneHandle = DontDestroyScene;
+            }
+        }
+
+        internal static GameObject MakePrefab(GameObject go)
+        {
+            go.m_Transform.SetParent(null, true);
+            go.m_SceneHandle = PrefabScene;
+            return go;
+        }
+
+        // ---- lifecycle messages ----
+
+        // A method of the component's class (or a base class of the game's) by name, private too.
+        private static MethodInfo FindMessage(Type type, string name)
+        {
+            Dictionary<string, MethodInfo> methods;
+            if (!s_Messages.TryGetValue(type, out methods))
+            {
+                methods = new Dictionary<string, MethodInfo>();
+                s_Messages[type] = methods;
+            }
+            MethodInfo found;
+            if (methods.TryGetValue(name, out found))
+            {
+                return found;
+            }
+            for (Type t = type; found == null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
+            {
+                foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (m.Name == name && m.GetParameters().Length <= 1 && !m.IsGenericMethodDefinition)
+                    {
+                        found = m;
+                        break;
+                    }
+                }
+            }
+            methods[name] = found;
+            return found;
+        }
+
+        // Calls the message if the component has it; an exception is logged and the frame goes on.
+        internal static object Send(Component c, string name, object arg = null)
+        {
+            MethodInfo m = FindMessage(c.GetType(), name);
+            if (m == null)
+            {
+                return null;
+            }
+            try
+            {
+                return m.Invoke(c, m.GetParameters().Length == 0 ? null : new[] { arg });
+            }
+            catch (TargetInvocationException e)
+            {
+                Debug.LogException(e.InnerException ?? e);
+            }
+            catch (Exception e)
+            {
+                Debug.LogException(e);
+            }
+            return null;
+        }
+
+        internal static void SendToObject(GameObject go, string name, object arg = null)
+        {
+            foreach (Component c in go.m_Components.ToArray())
+            {
+                if (c.m_Awoken && c.IsAlive)
+                {
+                    Send(c, name, arg);
+                }
+            }
+        }
+
+        internal static void Awake(Component c)
+        {
+            if (!c.m_Awoken && c.IsAlive)
+            {
+                c.m_Awoken = true;
+                Send(c, "Awake");
+            }
+        }
+
+        // Awake for the components of the active objects of a hierarchy, parents first.
+        internal static void WakeTree(GameObject go)
+        {
+            if (!go.IsAlive || !go.activeInHierarchy || go.IsPrefab)
+            {
+                return;
+            }
+            foreach (Component c in go.m_Components.ToArray())
+            {
+                if (go.activeInHierarchy)
+                {
+                    Awake(c);
+                }
+            }
+            foreach (Transform child in go.m_Transform.m_Children.ToArray())
+            {
+                WakeTree(child.m_GameObject);
+            }
+        }
+
+        internal static void ActiveChanged(GameObject go, bool wasActive)
+        {
+            bool now = go.activeInHierarchy;
+            if (!wasActive && now && !Building)
+            {
+                WakeTree(go);
+            }
+            else if (wasActive && !now)
+            {
+                StopCoroutines(c => !c.m_Owner.IsAlive || !c.m_Owner.gameObject.activeInHierarchy);
+            }
+        }
+
+        private static bool Ready(Component c)
+        {
+            return c.m_Started && c.IsAlive && c.IsEnabled && c.m_GameObject.activeInHierarchy;
+        }
+
+        // Start, once, before a behaviour's first Update (an IEnumerator Start runs as a coroutine).
+        private static void RunStarts()
+        {
+            foreach (GameObject go in SceneObjects())
+            {
+                foreach (Component c in go.m_Components.ToArray())
+                {
+                    if (c.m_Awoken && !c.m_Started && c.IsAlive && c.IsEnabled && go.activeInHierarchy && !s_Destroy.Contains(go))
+                    {
+                        c.m_Started = true;
+                        IEnumerator routine = Send(c, "Start") as IEnumerator;
+                        if (routine != null && c is MonoBehaviour)
+                        {
+                            StartCoroutine((MonoBehaviour)c, routine);
+                        }
+                    }
+                }
+            }
+        }
+
+        private static void Broadcast(string name)
+        {
+            foreach (GameObject go in SceneObjects())
+            {
+                foreach (Component c in go.m_Components.ToArray())
+                {
+                    if (Ready(c))
+                    {
+                        Send(c, name);
+                    }
+                }
+            }
+        }
+
+        // ---- coroutines ----
+
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
+        {
+            if (routine == null)
+            {
+                Debug.LogError("StartCoroutine: the routine is null");
+                return null;
+            }
+            if (!owner.IsAlive || !owner.gameObject.activeInHierarchy)
+            {
+                Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
+                return null;
+            }
+            Coroutine co = new Coroutine(owner, routine);
+            s_Coroutines.Add(co);
+            Step(co);
+            return co;
+        }
+
+        // Runs the coroutine to its next yield and notes what it waits for.
+        private static void Step(Coroutine co)
+        {
+            while (!co.m_Done)
+            {
+                bool more;
+                try
+                {
+                    more = co.m_Routine.MoveNext();
+                }
+                catch (Exception e)
+                {
+                    Debug.LogException(e);
+                    more = false;
+                }
+                if (!more)
+                {
+                    Finish(co);
+                    return;
+                }
+                object y = co.m_Routine.Current;
+                co.m_Frame = Time.frameCount;
+                co.m_Wait = Coroutine.Wait.NextFrame;
+                Coroutine inner = y as Coroutine;
+                if (y is IEnumerator)
+                {
+                    inner = new Coroutine(co.m_Owner, (IEnumerator)y);
+                    s_Coroutines.Add(inner);
+                    inner.m_Waiter = co;
+                    co.m_Wait = Coroutine.Wait.Other;
+                    Step(inner);
+                    return;
+                }
+                if (inner != null)
+                {
+                    if (inner.m_Done)
+                    {
+                        continue;
+                    }
+                    inner.m_Waiter = co;
+                    co.m_Wait = Coroutine.Wait.Other;
+                }
+                else if (y is WaitForSeconds)
+                {
+                    co.m_Wait = Coroutine.Wait.Seconds;
+                    co.m_Until = Time.s_Time + ((WaitForSeconds)y).m_Seconds;
+                }
+                else if (y is WaitForEndOfFrame)
+                {
+                    co.m_Wait = Coroutine.Wait.EndOfFrame;
+                }
+                return;
+            }
+        }
+
+        // A finished coroutine resumes the one that waits for it at once.
+        private static void Finish(Coroutine co)
+        {
+            co.m_Done = true;
+            Coroutine waiter = co.m_Waiter;
+            if (waiter != null && !waiter.m_Done && waiter.m_Wait == Coroutine.Wait.Other)
+            {
+                Step(waiter);
+            }
+        }
+
+        internal static void StopCoroutines(Predicate<Coroutine> match)
+        {
+            foreach (Coroutine co in s_Coroutines)
+            {
+                if (!co.m_Done && match(co))
+                {
+                    co.m_Done = true;
+                }
+            }
+        }
+
+        // null and anything unknown (e.g. a WWW) continue next frame; WaitForSeconds in scaled time.
+        private static void RunCoroutines(bool endOfFrame)
+        {
+            const double epsilon = 1e-6;
+            foreach (Coroutine co in s_Coroutines.ToArray())
+            {
+                if (co.m_Done)
+                {
+                    continue;
+                }
+                if (!co.m_Owner.IsAlive)
+                {
+                    co.m_Done = true;
+                    continue;
+                }
+                bool later = co.m_Frame < Time.frameCount;
+                bool resume = endOfFrame
+                    ? co.m_Wait == Coroutine.Wait.EndOfFrame
+                    : (co.m_Wait == Coroutine.Wait.NextFrame && later)
+                      || (co.m_Wait == Coroutine.Wait.Seconds && later && Time.s_Time + epsilon >= co.m_Until);
+                if (resume)
+                {
+                    Step(co);
+                }
+            }
+            s_Coroutines.RemoveAll(c => c.m_Done);
+        }
+
+        // ---- scenes ----
+
+        internal static string SceneName(int handle)
+        {
+            int index;
+            if (handle == DontDestroyScene)
+            {
+                return "DontDestroyOnLoad";
+            }
+            return s_SceneIndex.TryGetValue(handle, out index) ? Scenes[index].Key : null;
+        }
+
+        internal static int SceneIndex(int handle)
+        {
+            int index;
+            return s_SceneIndex.TryGetValue(handle, out index) ? index : -1;
+        }
+
+        internal static int SceneIndexOf(string name)
+        {
+            return Scenes.FindIndex(s => s.Key == name);
+        }
+
+        internal static void RequestLoad(int index, string what)
+        {
+            if (index < 0 || index >= Scenes.Count)
+            {
+                Debug.LogError("Scene '" + what + "' couldn't be loaded because it has not been added to the build settings");
+                return;
+            }
+            s_PendingLoad = index;
+        }
+
+        // The old scene's objects go (not DontDestroyOnLoad ones), the new one is built, then its
+        // active objects wake in creation order and activeSceneChanged fires.
+        internal static void LoadNow(int index)
+        {
+            Scene previous = new Scene(ActiveScene);
+            foreach (GameObject go in Objects.ToArray())
+            {
+                if (go.IsAlive && ReferenceEquals(go.m_Transform.m_Parent, null) && go.m_SceneHandle != DontDestroyScene && go.m_SceneHandle != PrefabScene)
+                {
+                    DestroyNow(go);
+                }
+            }
+            Objects.RemoveAll(go => go.m_Destroyed);
+            s_MouseOver = null;
+            ActiveScene = ++s_NextScene;
+            s_SceneIndex[ActiveScene] = index;
+            int first = Objects.Count;
+            Building = true;
+            try
+            {
+                Scenes[index].Value();
+            }
+            catch (Exception e)
+            {
+                Debug.LogException(e);
+            }
+            finally
+            {
+                Building = false;
+            }
+            foreach (GameObject go in Objects.GetRange(first, Objects.Count - first))
+            {
+                if (go.IsAlive && !go.IsPrefab && go.activeInHierarchy)
+                {
+                    foreach (Component c in go.m_Components.ToArray())
+                    {
+                        if (go.activeInHierarchy)
+                        {
+                            Awake(c);
+                        }
+                    }
+                }
+            }
+            SceneManager.RaiseActiveSceneChanged(previous, new Scene(ActiveScene));
+        }
+
+        // ---- the frame ----
+
+        internal static void AtEndOfFrame(Action action)
+        {
+            lock (s_EndOfFrame)
+            {
+                s_EndOfFrame.Add(action);
+            }
+        }
+
+        internal static void RequestQuit()
+        {
+            if (InFrame)
+            {
+                s_QuitRequested = true;
+            }
+            else
+            {
+                Quit();
+            }
+        }
+
+        private static void Quit()
+        {
+            if (Quitting)
+            {
+                return;
+            }
+            Quitting = true;
+            foreach (GameObject go in SceneObjects())
+            {
+                SendToObject(go, "OnApplicationQuit");
+            }
+        }
+
+        internal static void Frame()
+        {
+            Context.Install();
+            InFrame = true;
+            try
+            {
+                Time.frameCount++;
+                Time.deltaTime = Time.timeScale / 60f;
+                Time.s_Time += Time.deltaTime;
+                Time.s_UnscaledTime += 1.0 / 60.0;
+                Input.BeginFrame();
+                RunStarts();
+
+                float frameDelta = Time.deltaTime;
+                s_FixedTime += frameDelta;
+                while (s_FixedTime >= Time.fixedDeltaTime - 1e-6 && Time.fixedDeltaTime > 0f)
+                {
+                    s_FixedTime -= Time.fixedDeltaTime;
+                    Time.deltaTime = Time.fixedDeltaTime;
+                    Broadcast("FixedUpdate");
+                    Physics.Step();
+                }
+                Time.deltaTime = frameDelta;
+
+                MouseMessages();
+                RunStarts();
+                foreach (GameObject go in SceneObjects())
+                {
+                    Animator animator = go.GetComponent<Animator>();
+                    if (animator != null && animator.enabled && go.activeInHierarchy)
+                    {
+                        try
+                        {
+                            animator.Tick(Time.deltaTime);
+                        }
+                        catch (Exception e)
+                        {
+                            Debug.LogException(e);
+                        }
+                    }
+                }
+                Broadcast("Update");
+                RunCoroutines(false);
+                Context.Run();
+
+                RunCoroutines(true);
+                Action[] actions;
+                lock (s_EndOfFrame)
+                {
+                    actions = s_EndOfFrame.ToArray();
+                    s_EndOfFrame.Clear();
+                }
+                foreach (Action action in actions)
+                {
+                    try
+                    {
+                        action();
+                    }
+                    catch (Exception e)
+                    {
+                        Debug.LogException(e);
+                    }
+                }
+                DestroyPending();
+                if (s_PendingLoad >= 0)
+                {
+                    int index = s_PendingLoad;
+                    s_PendingLoad = -1;
+                    LoadNow(index);
+                    DestroyPending();
+                }
+                if (s_QuitRequested)
+                {
+                    Quit();
+                }
+            }
+            finally
+            {
+                Input.EndFrame();
+                InFrame = false;
+            }
+        }
+
+        // OnMouseEnter/OnMouseExit for the collider under the mouse (its rigidbody's object where
+        // it has one).
+        private static void MouseMessages()
+        {
+            GameObject over = null;
+            Camera camera = Camera.main;
+            RaycastHit hit;
+            if (camera != null && Physics.Raycast(camera.ScreenPointToRay(Input.mousePosition), out hit))
+            {
+                Rigidbody body = hit.collider.attachedRigidbody;
+                over = body != null ? body.gameObject : hit.collider.gameObject;
+            }
+            if (ReferenceEquals(over, s_MouseOver))
+            {
+                return;
+            }
+            GameObject old = s_MouseOver;
+            s_MouseOver = over;
+            if (old != null)
+            {
+                SendToObject(old, "OnMouseExit");
+            }
+            if (over != null)
+            {
+                SendToObject(over, "OnMouseEnter");
+            }
+        }
+
+        internal static void Reset(bool keepScenes)
+        {
+            foreach (GameObject go in Objects)
+            {
+                MarkDestroyed(go);
+            }
+            Objects.Clear();
+            s_Coroutines.Clear();
+            s_Destroy.Clear();
+            lock (s_EndOfFrame)
+            {
+                s_EndOfFrame.Clear();
+            }
+            if (!keepScenes)
+            {
+                Scenes.Clear();
+            }
+            s_SceneIndex.Clear();
+            s_NextScene = 0;
+            s_PendingLoad = -1;
+            s_QuitRequested = false;
+            s_FixedTime = 0;
+            s_MouseOver = null;
+            Building = false;
+            Quitting = false;
+            ActiveScene = 0;
+            Context.Clear();
+            Time.Reset();
+            Input.Reset();
+            Physics.Reset();
+            Cursor.Reset();
+            SceneManager.Reset();
+            Commands.Reset();
+        }
+    }
+
+    // Runs `await` continuations posted to the main thread in the frame loop.
+    internal sealed class FrameContext : SynchronizationContext
+    {
+        private readonly Queue<KeyValuePair<SendOrPostCallback, object>> m_Queue = new Queue<KeyValuePair<SendOrPostCallback, object>>();
+        private int m_MainThread = -1;
+
+        internal void Install()
+        {
+            m_MainThread = Thread.CurrentThread.ManagedThreadId;
+            if (Current != this)
+            {
+                SetSynchronizationContext(this);
+            }
+        }
+
+        public override void Post(SendOrPostCallback d, object state)
+        {
+            lock (m_Queue)
+            {
+                m_Queue.Enqueue(new KeyValuePair<SendOrPostCallback, object>(d, state));
+            }
+        }
+
+        public override void Send(SendOrPostCallback d, object state)
+        {
+            if (Thread.CurrentThread.ManagedThreadId == m_MainThread)
+            {
+                d(state);
+                return;
+            }
+            using (ManualResetEvent done = new ManualResetEvent(false))
+            {
+                Post(s => { try { d(s); } finally { done.Set(); } }, state);
+                done.WaitOne();
+            }
+        }
+
+        public override SynchronizationContext CreateCopy()
+        {
+            return this;
+        }
+
+        internal void Run()
+        {
+            KeyValuePair<SendOrPostCallback, object>[] work;
+            lock (m_Queue)
+            {
+                work = m_Queue.ToArray();
+                m_Queue.Clear();
+            }
+            foreach (KeyValuePair<SendOrPostCallback, object> item in work)
+            {
+                try
+                {
+                    item.Key(item.Value);
+                }
+                catch (Exception e)
+                {
+                    Debug.LogException(e);
+                }
+            }
+        }
+
+        internal void Clear()
+        {
+            lock (m_Queue)
+            {
+                m_Queue.Clear();
+            }
+        }
+    }
+}
