@@ -1,0 +1,65 @@
+// The start's small kit for building scenes in code, as Unity's scene loader would: objects,
+// serialized fields and blank placeholder art.
+using System;
+using System.Reflection;
+using UnityEngine;
+
+static class SceneKit
+{
+    // A new object under parent (or at the scene root), with the given components added.
+    public static GameObject Obj(string name, GameObject parent = null, params Type[] components)
+    {
+        GameObject go = new GameObject(name);
+        if (parent != null)
+        {
+            go.transform.SetParent(parent.transform, false);
+        }
+        foreach (Type type in components)
+        {
+            go.AddComponent(type);
+        }
+        return go;
+    }
+
+    // Sets a field, public or private, declared on the object's class or a base class, as the
+    // loader sets serialized fields.
+    public static void Set(object target, string field, object value)
+    {
+        for (Type type = target.GetType(); type != null; type = type.BaseType)
+        {
+            FieldInfo info = type.GetField(field, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+            if (info != null)
+            {
+                info.SetValue(target, value);
+                return;
+            }
+        }
+        throw new MissingFieldException(target.GetType().Name, field);
+    }
+
+    public static GameObject Prefab(GameObject go)
+    {
+        return Host.MakePrefab(go);
+    }
+
+    public static Sprite BlankSprite(string name)
+    {
+        Texture2D texture = new Texture2D(1, 1);
+        texture.name = name;
+        Sprite sprite = Sprite.Create(texture, new Rect(0, 0, 1, 1), new Vector2(0.5f, 0.5f));
+        sprite.name = name;
+        return sprite;
+    }
+
+    public static AudioClip BlankClip(string name)
+    {
+        return AudioClip.Create(name, 4410, 1, 44100, false);
+    }
+
+    public static Material BlankMaterial(string name)
+    {
+        Material material = new Material(Shader.Find("Standard"));
+        material.name = name;
+        return material;
+    }
+}
