@@ -49,11 +49,10 @@ public class Game_Mode_2 : MonoBehaviour, IPointerEnterHandler, IPointerExitHand
             Title_Manager.Mode = 2;//ゲームモードを2にする
         }
 
-        // The 3 key loads "Main_2", while dwell and click load "MainScene"; both set Mode to 2.
         if (Input.GetKeyDown(KeyCode.Alpha3))
         {
             GetComponent<AudioSource>().PlayOneShot(Select_Se);
-            SceneManager.LoadScene("Main_2");
+            SceneManager.LoadScene("MainScene");
             Title_Manager.Mode = 2;//ゲームモードを2にする
         }
     }

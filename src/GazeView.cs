@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using BayatGames.SaveGameFree;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.Networking;
 
 /// <summary>
 /// Records the pointer position every physics step until a heatmap is requested, then writes a
@@ -212,7 +211,7 @@ public class GazeView : MonoBehaviour
         }
         //①プレイ日を書き出し
         sw.WriteLine("#Date,TotalDistance,Score");
-        sw.WriteLine(playDate + "," + all_distance.ToString() + "," + Game_Manager.Coll_Points.ToString());
+        sw.WriteLine(playDate + "," + all_distance.ToString() + "," + Score_Manager.Coll_Points.ToString());
 
         //②プレイモードを書き出し
         sw.WriteLine("#GameMode,Stay_Time,Dwell_Time,Difficulty,GameTime");
@@ -220,15 +219,15 @@ public class GazeView : MonoBehaviour
         sw.Write(",");
 
         //滞留時間を保存
-        sw.Write(SaveGame.Load<float>("Stay_Time" + player_name, 1.5f));
+        sw.Write(SaveGame.Load<float>("Stay_Time_" + player_name, 1.5f));
         sw.Write(",");
 
         //滞留時間を保存
-        sw.Write(SaveGame.Load<float>("Dwell_Time" + player_name, 1.5f));
+        sw.Write(SaveGame.Load<float>("Dwell_Time_" + player_name, 1.5f));
         sw.Write(",");
 
         //当り判定距離を保存
-        sw.Write(SaveGame.Load<float>("Collider_Difficult" + player_name, 1.5f));
+        sw.Write(SaveGame.Load<float>("Collider_Difficult_" + player_name, 1.5f));
         sw.Write(",");
 
         //プレイ時間
@@ -357,8 +356,6 @@ public class GazeView : MonoBehaviour
         string player_name = playernamelist[Play_Number];
         // The delay lets the scene render before capture.
         yield return new WaitForSeconds(1f);
-        // Relative to the working directory, while the capture path below starts at "..", so the
-        // created folder and the written file can lie under different roots.
         string directory_path = ".\\YOUR_RECORD\\" + player_name;
         if (!Directory.Exists(directory_path))//フォルダがなければ生成
         {
@@ -366,8 +363,8 @@ public class GazeView : MonoBehaviour
         }
         // The overlay later opens the image at this path, so an overlay requested within the first
         // second finds it unset.
-        gazeViewSceenShot_1Second = ".\\YOUR_RECORD\\" + player_name + "\\" + playDate + ".png";
-        ScreenCapture.CaptureScreenshot("..\\YOUR_RECORD\\" + player_name + "\\" + playDate + ".png");
+        gazeViewSceenShot_1Second = "./YOUR_RECORD/" + player_name + "/" + playDate + ".png";
+        ScreenCapture.CaptureScreenshot(".\\YOUR_RECORD\\" + player_name + "\\" + playDate + ".png");
     }
     private const string gazeViewSceenShot_1SecondPath = ".\\YOUR_RECORD\\";
     private const string conbineSSAndHMPath = ".\\YOUR_RECORD\\";
@@ -385,7 +382,7 @@ public class GazeView : MonoBehaviour
         // both images match in size.
         g.DrawImage(heat_Map_Bitmap, 0, 0, heat_Map_Bitmap.Width, heat_Map_Bitmap.Height);
         g.Dispose();
-        gaze_View_Abobe_Color_Bmp.Save(".\\YOUR_RECORD\\" + player_name + "\\" + playDate + "_SS_HM.png", System.Drawing.Imaging.ImageFormat.Png);
+        gaze_View_Abobe_Color_Bmp.Save("./YOUR_RECORD/" + player_name + "/" + playDate + "_SS_HM.png", System.Drawing.Imaging.ImageFormat.Png);
         gaze_View_Abobe_Color_Bmp.Dispose();
         heat_Map_Bitmap.Dispose();
     }

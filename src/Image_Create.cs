@@ -201,6 +201,9 @@ public class Image_Create : MonoBehaviour
         }
 
 
+        max_image_num = Same_Correct_path.Count;
+        max_others_image_num = Same_Incorrect_path.Count;
+
         Debug.Log("Here" + Same_Correct_path.Count.ToString());
 
         // This loop swaps each slot with a random index in [0, count), so every order of
@@ -310,6 +313,7 @@ public class Image_Create : MonoBehaviour
         {
             Same_Correct_path.Add("file://" + p);
         }
+        max_image_num = Same_Correct_path.Count;
     }
 
 
@@ -356,6 +360,7 @@ public class Image_Create : MonoBehaviour
         {
             Same_Incorrect_path.Add("file://" + p);
         }
+        max_others_image_num = Same_Incorrect_path.Count;
 
 
 

@@ -30,7 +30,7 @@ public class Input_T : MonoBehaviour
         // also sets timeScale back to 1, in case a screen paused time.
         if (Input.GetKeyDown(KeyCode.T))
         {
-            Option_Canvas.SetActive(false);
+            Option_Canvas.GetComponent<Canvas>().enabled = false;
             Canvas.SetActive(true);
             Image_Select_Canvas.SetActive(false);
             Credit_Image.SetActive(false);

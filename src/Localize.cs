@@ -41,6 +41,7 @@ public class Localize : MonoBehaviour
 
     private Translation[] array_Translation;
     private Translation_Text[] array_Translation_Text;
+    private Translation_Dropdown[] array_Translation_Dropdown;
 
     public static string Key_English;
     public static string Key_Japanese;
@@ -58,6 +59,7 @@ public class Localize : MonoBehaviour
         //TMP・・・シーン内のオブジェクトをすべて取得
         array_Translation = Resources.FindObjectsOfTypeAll<Translation>();
         array_Translation_Text = Resources.FindObjectsOfTypeAll<Translation_Text>();
+        array_Translation_Dropdown = Resources.FindObjectsOfTypeAll<Translation_Dropdown>();
         // The dictionary is static and survives scene loads, so it is emptied before reloading.
         if (_localizeData.Count != 0)
         {
@@ -113,6 +115,12 @@ public class Localize : MonoBehaviour
             array_Translation_Text[i].Set_Text(langage);
         }
 
+        for (int i = 0; i < array_Translation_Dropdown.Length; i++)
+        {
+            array_Translation_Dropdown[i].Set_Font(FontAsset);
+            array_Translation_Dropdown[i].Set_Dropdown(langage);
+        }
+
         //日本語と英語の翻訳 ※publicにしてスクリプトにドラックアンドドロップ
         if (dropdown != null)
         {
@@ -140,6 +148,10 @@ public class Localize : MonoBehaviour
                 for (int i = 0; i < array_Translation_Text.Length; i++)
                 {
                     array_Translation_Text[i].Set_Text(langage);
+                }
+                for (int i = 0; i < array_Translation_Dropdown.Length; i++)
+                {
+                    array_Translation_Dropdown[i].Set_Dropdown(langage);
                 }
             });
         }

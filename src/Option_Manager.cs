@@ -174,6 +174,8 @@ public class Option_Manager : MonoBehaviour
         {
             TabButton_Init();
             GazeTrace_Init();
+            DefaltButton_Init();
+            defalt_dialog_Panel.SetActive(false);
             listeners_added = true;
         }
     }
@@ -375,6 +377,18 @@ public class Option_Manager : MonoBehaviour
 
     private void Reset_of_Number()
     {
+        stay_time = 1.5f;
+        dwell_time = 1.0f;
+        collider_difficult = 3;
+        Stay_slider.value = stay_time;
+        Dwell_slider.value = dwell_time;
+        collider_difficult_slider.value = collider_difficult;
+        Stay_txt.text = stay_time.ToString("N1") + "s";
+        dwell_time_txt.text = dwell_time.ToString("N1") + "s";
+        collider_difficult_txt.text = collider_difficult.ToString();
+        SaveGame.Save<float>(stay_time_key, stay_time);
+        SaveGame.Save<float>(dwell_time_key, dwell_time);
+        SaveGame.Save<int>(collider_difficult_key, collider_difficult);
     }
 
     private void GazeTrace_Init()
@@ -489,6 +503,7 @@ public class Option_Manager : MonoBehaviour
         // event fired.
         GazeTrace_Time = gazeTraceTime_Slider.value;
         GazeTrace_Width = gazeTraceWidth_Slider.value;
+        GazeTrace_Color = colors[gazeTraceColor_Dropdown.value];
     }
 
     //Enableを反転させるための処理
