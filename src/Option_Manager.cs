@@ -326,7 +326,7 @@ public class Option_Manager : MonoBehaviour
     {
         // Truncates to one decimal place: 2.99 becomes 2.9 because the cast to int drops the
         // fraction.
-        return (int)(n*10)/10f;
+        return (int)(n*10 + 0.001f)/10f;
     }
     
     //以下キーボードで使用する関数
