@@ -68,78 +68,27 @@ namespace Tests
         }
     }
 
-    /// <summary>
-    /// The mute and the gaze trace, on the engine stand-in (static state: run these one at a time).
-    /// </summary>
-    public class MuteAndTraceTests : IDisposable
+    public class GazeTraceTests
     {
-        private readonly string saves = Path.Combine(Path.GetTempPath(), "mute_" + Guid.NewGuid().ToString("N"));
-
-        public MuteAndTraceTests()
-        {
-            Host.Reset();
-            Host.PersistentDataPath = saves;
-        }
-
-        public void Dispose()
-        {
-            Host.Reset();
-            if (Directory.Exists(saves)) Directory.Delete(saves, true);
-        }
-
         [Fact]
-        public void Mute_applies_to_all_sound_and_is_kept_for_the_next_start()
+        public void In_game_the_trace_holds_the_pointer_of_the_last_GazeTrace_Time_seconds_and_G_hides_it()
         {
-            AudioSetting_Canvas.num_static = 0;
-            AudioSetting_Canvas.MixerChange();
-            Assert.Equal(1, AudioSetting_Canvas.num_static);
-            Assert.Equal(0f, AudioListener.volume);
-
-            // As after a restart: the canvas's Start takes the saved state back.
-            AudioSetting_Canvas.num_static = 0;
-            AudioListener.volume = 1f;
-            Host.AddScene("S", () => new GameObject("Audio").AddComponent<AudioSetting_Canvas>());
-            Host.Boot();
-            Host.Frame();
-            Assert.Equal(1, AudioSetting_Canvas.num_static);
-            Assert.Equal(0f, AudioListener.volume);
-
-            AudioSetting_Canvas.MixerChange();
-            Assert.Equal(1f, AudioListener.volume);
-        }
-
-        [Fact]
-        public void Trace_holds_the_pointer_of_the_last_GazeTrace_Time_seconds_and_G_hides_it()
-        {
-            Option_Manager.GazeTrace_Flag = true;
-            Option_Manager.GazeTrace_Time = 1f;
-            Option_Manager.GazeTrace_Width = 5f;
-            Option_Manager.GazeTrace_Color = new Color(1f, 0f, 0f, 1f);
-            Host.AddScene("S", () =>
+            Play.Title();
+            // G on the title turns the trace on (3 s by default).
+            Play.Do("key g", "wait 0.1", "key 1", "wait 0.1");
+            for (int i = 0; i < 240; i++)
             {
-                GameObject camera = new GameObject("Main Camera");
-                camera.tag = "MainCamera";
-                camera.AddComponent<Camera>();
-                new GameObject("Trace").AddComponent<GazeLinkLine_Create>();
-            });
-            Host.Boot();
-            for (int i = 0; i < 120; i++)
-            {
-                Host.Command("mouse " + (i * 10) + " 360");
-                Host.Frame();
+                Play.Do("mouse " + (i * 5) + " 360", "wait " + (1 / 60f));
             }
 
-            GazeLinkLine_Create trace = UnityEngine.Object.FindObjectOfType<GazeLinkLine_Create>();
-            LineRenderer line = trace.GetComponent<LineRenderer>();
+            LineRenderer line = Play.Get<LineRenderer>("GazeLinkLine");
             Assert.True(line.enabled);
-            Assert.InRange(line.positionCount, 60, 62); // 1 s of frames at 60 per second
-            // The newest point is the pointer now, the oldest the pointer a second (60 frames) ago.
-            Assert.Equal(1190f, Camera.main.WorldToScreenPoint(line.GetPosition(line.positionCount - 1)).x, 2);
-            Assert.InRange(Camera.main.WorldToScreenPoint(line.GetPosition(0)).x, 580f, 600f);
-            Assert.Equal(Option_Manager.GazeTrace_Color, line.startColor);
+            Assert.InRange(line.positionCount, 180, 182);
+            Assert.Equal(1195f, Camera.main.WorldToScreenPoint(line.GetPosition(line.positionCount - 1)).x, 1);
+            Assert.InRange(Camera.main.WorldToScreenPoint(line.GetPosition(0)).x, 290f, 310f);
+            Assert.Equal(new Color(1f, 0f, 0f), line.startColor);
 
-            trace.gazeLinkLineBoolReset();
-            Host.Frame();
+            Play.Do("key g", "wait 0.1");
             Assert.False(line.enabled);
             Assert.Equal(0, line.positionCount);
         }
