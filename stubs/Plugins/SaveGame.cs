@@ -20,6 +20,7 @@ namespace BayatGames.SaveGameFree
             IFormattable formattable = obj as IFormattable;
             if (obj == null) text = "";
             else if (obj is Enum) text = obj.ToString();
+            else if (obj is float || obj is double) text = formattable.ToString("R", CultureInfo.InvariantCulture);
             else if (formattable != null) text = formattable.ToString(null, CultureInfo.InvariantCulture);
             else text = obj.ToString();
 
