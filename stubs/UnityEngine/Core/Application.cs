@@ -254,11 +254,6 @@ namespace UnityEngine
         public static void SetCursor(Texture2D texture, Vector2 hotspot, CursorMode cursorMode)
         {
         }
-
-        internal static void Reset()
-        {
-            s_Visible = true;
-        }
     }
 
     // Read from the machine; there is no graphics device.

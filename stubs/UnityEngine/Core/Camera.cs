@@ -3,14 +3,9 @@ namespace UnityEngine
 {
     public sealed class Camera : Behaviour
     {
-        private bool m_Orthographic = true;
         private float m_OrthographicSize = 5f;
 
-        public bool orthographic
-        {
-            get { return m_Orthographic; }
-            set { m_Orthographic = value; }
-        }
+        public bool orthographic { get; set; } = true;
 
         // Half the screen height in world units.
         public float orthographicSize

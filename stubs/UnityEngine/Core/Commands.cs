@@ -495,10 +495,5 @@ namespace UnityEngine
             }
             Say(text.Length > 0 ? text.ToString() : "(nothing)");
         }
-
-        internal static void Reset()
-        {
-            s_PointerOver = null;
-        }
     }
 }

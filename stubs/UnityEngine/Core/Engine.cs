@@ -663,40 +663,6 @@ namespace UnityEngine
             }
         }
 
-        internal static void Reset(bool keepScenes)
-        {
-            foreach (GameObject go in Objects)
-            {
-                MarkDestroyed(go);
-            }
-            Objects.Clear();
-            s_Coroutines.Clear();
-            s_Destroy.Clear();
-            lock (s_EndOfFrame)
-            {
-                s_EndOfFrame.Clear();
-            }
-            if (!keepScenes)
-            {
-                Scenes.Clear();
-            }
-            s_SceneIndex.Clear();
-            s_NextScene = 0;
-            s_PendingLoad = -1;
-            s_QuitRequested = false;
-            s_FixedTime = 0;
-            s_MouseOver = null;
-            Building = false;
-            Quitting = false;
-            ActiveScene = 0;
-            Context.Clear();
-            Time.Reset();
-            Input.Reset();
-            Physics.Reset();
-            Cursor.Reset();
-            SceneManager.Reset();
-            Commands.Reset();
-        }
     }
 
     // Runs `await` continuations posted to the main thread in the frame loop.
@@ -759,14 +725,6 @@ namespace UnityEngine
                 {
                     Debug.LogException(e);
                 }
-            }
-        }
-
-        internal void Clear()
-        {
-            lock (m_Queue)
-            {
-                m_Queue.Clear();
             }
         }
     }

@@ -11,7 +11,6 @@ namespace UnityEngine
         internal bool m_ActiveSelf = true;
         internal int m_SceneHandle;
         private string m_Tag = "Untagged";
-        private int m_Layer;
 
         public GameObject() : this("New Game Object")
         {
@@ -49,11 +48,7 @@ namespace UnityEngine
             set { m_Tag = value ?? "Untagged"; }
         }
 
-        public int layer
-        {
-            get { return m_Layer; }
-            set { m_Layer = value; }
-        }
+        public int layer { get; set; }
 
         public bool activeSelf
         {

@@ -115,12 +115,6 @@ namespace UnityEngine
             }
         }
 
-        // Forgets every object, scene, input, time and coroutine; the registered scenes stay if asked.
-        public static void Reset(bool keepScenes = false)
-        {
-            Engine.Reset(keepScenes);
-        }
-
         // Loads scene 0 and runs frames at 60 per second until Application.Quit. A background
         // thread reads the commands; they run at the start of a frame, `wait S` holds them for
         // S seconds of frames, and the end of input quits.

@@ -94,15 +94,6 @@ namespace UnityEngine
                 }
             }
         }
-
-        internal static void Reset()
-        {
-            s_Held.Clear();
-            s_Pending.Clear();
-            s_Down.Clear();
-            s_Up.Clear();
-            mousePosition = Vector3.zero;
-        }
     }
 
     public enum KeyCode

@@ -329,11 +329,5 @@ namespace UnityEngine
                 Engine.SendToObject(body != null ? body.gameObject : self.gameObject, "OnCollisionEnter", collision);
             }
         }
-
-        internal static void Reset()
-        {
-            Array.Clear(s_Ignore, 0, s_Ignore.Length);
-            s_Touching = new HashSet<long>();
-        }
     }
 }

@@ -68,10 +68,5 @@ namespace UnityEngine.SceneManagement
                 }
             }
         }
-
-        internal static void Reset()
-        {
-            activeSceneChanged = null;
-        }
     }
 }

@@ -110,7 +110,6 @@ namespace TMPro
 
         [SerializeField] private TMP_Text m_CaptionText;
         [SerializeField] private Image m_CaptionImage;
-        [SerializeField] private TMP_Text m_ItemText;
         [SerializeField] private int m_Value;
         [SerializeField] private List<OptionData> m_Options = new List<OptionData>();
         [SerializeField] private DropdownEvent m_OnValueChanged = new DropdownEvent();
@@ -129,11 +128,7 @@ namespace TMPro
         }
 
         // The text of the list's item template (the list itself is never shown here).
-        public TMP_Text itemText
-        {
-            get { return m_ItemText; }
-            set { m_ItemText = value; }
-        }
+        public TMP_Text itemText { get; set; }
 
         public List<OptionData> options
         {

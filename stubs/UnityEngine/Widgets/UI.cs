@@ -63,7 +63,6 @@ namespace UnityEngine.UI
 
         [SerializeField] private Sprite m_Sprite;
         [SerializeField] private Type m_Type = Type.Simple;
-        [SerializeField] private FillMethod m_FillMethod = FillMethod.Radial360;
         [SerializeField] private float m_FillAmount = 1f;
 
         public Sprite sprite
@@ -78,11 +77,7 @@ namespace UnityEngine.UI
             set { m_Type = value; }
         }
 
-        public FillMethod fillMethod
-        {
-            get { return m_FillMethod; }
-            set { m_FillMethod = value; }
-        }
+        public FillMethod fillMethod { get; set; } = FillMethod.Radial360;
 
         public float fillAmount
         {
@@ -285,7 +280,6 @@ namespace UnityEngine.UI
         }
 
         [SerializeField] private string m_Text = "";
-        [SerializeField] private SubmitEvent m_OnEndEdit = new SubmitEvent();
         [SerializeField] private OnChangeEvent m_OnValueChanged = new OnChangeEvent();
 
         // Setting the text reports a change through onValueChanged; onEndEdit comes only from typing.
@@ -304,11 +298,7 @@ namespace UnityEngine.UI
             }
         }
 
-        public SubmitEvent onEndEdit
-        {
-            get { return m_OnEndEdit; }
-            set { m_OnEndEdit = value; }
-        }
+        public SubmitEvent onEndEdit { get; set; } = new SubmitEvent();
 
         public OnChangeEvent onValueChanged
         {
