@@ -66,14 +66,14 @@ static class TitleScene
         mode2.GetComponent<Button>().onClick.AddListener(mode2.MainScene);
 
         // One Option_Btn serves every screen switch, the back buttons of the other canvases too.
-        Button optionButton = Btn("Option_btn", canvas, "OPTION");
+        Button optionButton = Dwell(Btn("Option_btn", canvas, "OPTION"));
         Option_Btn optionBtn = optionButton.gameObject.AddComponent<Option_Btn>();
         optionButton.onClick.AddListener(optionBtn.Option_Canvas_Active);
-        Btn("Image_Select_btn", canvas, "IMAGE SELECT").onClick.AddListener(optionBtn.Image_Select_Canvas_Active);
-        Button creditButton = Btn("Credit_btn", canvas, "CREDIT");
+        Dwell(Btn("Image_Select_btn", canvas, "IMAGE SELECT")).onClick.AddListener(optionBtn.Image_Select_Canvas_Active);
+        Button creditButton = Dwell(Btn("Credit_btn", canvas, "CREDIT"));
         Credit_Btn creditBtn = creditButton.gameObject.AddComponent<Credit_Btn>();
         creditButton.onClick.AddListener(creditBtn.Credit_Available);
-        Btn("Quit_btn", canvas, "QUIT").onClick.AddListener(optionBtn.ClickedQuitBtn);
+        Dwell(Btn("Quit_btn", canvas, "QUIT")).onClick.AddListener(optionBtn.ClickedQuitBtn);
 
         // The gaze-mouse button: Exe_awake finds it by tag and wires its click.
         GameObject gazeButton = Obj("EyeMoT_btn", canvas, typeof(Image), typeof(Button));
@@ -92,7 +92,7 @@ static class TitleScene
         Label("Text", playerTab.gameObject, "PLAYER");
         Button gazeTraceTab = Btn("GazeTrace_Tab", optionCanvas, null);
         Label("Text", gazeTraceTab.gameObject, "GAZE TRACE");
-        Btn("Back_Btn", optionCanvas, null).onClick.AddListener(optionBtn.Canvas_Active);
+        Dwell(Btn("Back_Btn", optionCanvas, null)).onClick.AddListener(optionBtn.Canvas_Active);
 
         GameObject playerPanel = Obj("Player_Panel", optionCanvas, typeof(Image));
         Label("Player_Label", playerPanel, "PLAYER");
@@ -240,12 +240,12 @@ static class TitleScene
         fileDialog.Save_Correct = Label("Correct_Path_txt", dialog, null);
         fileDialog.Save_Other = Label("Other_Path_txt", dialog, null);
         fileDialog.Save_Sequential = Label("Sequential_Path_txt", dialog, null);
-        Btn("Back_Btn", imageCanvas, null).onClick.AddListener(optionBtn.Canvas_Active);
+        Dwell(Btn("Back_Btn", imageCanvas, null)).onClick.AddListener(optionBtn.Canvas_Active);
 
         // Credits, shown through the credit camera.
         GameObject creditCanvas = Obj("Credit_Canvas", null, typeof(Canvas));
         GameObject creditImage = Obj("Credit_Image", creditCanvas, typeof(Image));
-        Button creditBack = Btn("Back_Btn", creditCanvas, null);
+        Button creditBack = Dwell(Btn("Back_Btn", creditCanvas, null));
         creditBack.onClick.AddListener(creditBtn.Back_Btn_Clicked);
         creditCanvas.SetActive(false);
         creditBtn.Credit_Image = creditImage;
@@ -387,6 +387,13 @@ static class TitleScene
         dropdown.itemText = Obj("Item Label", template, typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>();
         template.SetActive(false);
         return dropdown;
+    }
+
+    // A button pressed by a 2-second dwell: DwellButton fills its slider and sets the maximum.
+    static Button Dwell(Button button)
+    {
+        Set(button.gameObject.AddComponent<DwellButton>(), "slider", MakeSlider("Slider", button.gameObject, 0, 1, false));
+        return button;
     }
 
     // A mode button: dwell gauge, sound and a click that starts the mode.

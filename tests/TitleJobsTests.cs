@@ -159,7 +159,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Title_buttons_and_T_switch_screens_and_M_toggles_the_cursor()
+        public void Title_buttons_by_click_or_dwell_and_T_switch_screens_and_M_toggles_the_cursor()
         {
             Play.Title();
             GameObject title = GameObject.Find("Canvas");
@@ -185,6 +185,17 @@ namespace Tests
             Assert.False(UnityEngine.Cursor.visible);
             Play.Do("key m", "wait 0.1");
             Assert.True(UnityEngine.Cursor.visible);
+
+            // A 2-second dwell presses a button; leaving it empties the gauge.
+            Play.Do("enter Canvas/Option_btn", "wait 1");
+            Slider gauge = Play.Get<Slider>("Canvas/Option_btn/Slider");
+            Assert.True(!Options() && gauge.value > 0.5f && gauge.value < gauge.maxValue);
+            Play.Do("wait 1.1");
+            Assert.True(Options() && !title.activeSelf);
+            Play.Do("enter Option_Canvas/Back_Btn", "wait 1", "exit Option_Canvas/Back_Btn", "wait 0.1");
+            Assert.True(Options() && Play.Get<Slider>("Option_Canvas/Back_Btn/Slider").value == 0);
+            Play.Do("enter Option_Canvas/Back_Btn", "wait 2.1");
+            Assert.True(!Options() && title.activeSelf);
         }
 
         [Theory]
