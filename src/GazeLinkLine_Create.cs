@@ -22,6 +22,11 @@ public class GazeLinkLine_Create : MonoBehaviour
     //カメラの手前に描くための距離
     private const float DEPTH = 1f;
 
+    void Awake()
+    {
+        lineRenderer = GetComponent<LineRenderer>();
+    }
+
     void Start()
     {
         StateReset_Method();
@@ -48,12 +53,7 @@ public class GazeLinkLine_Create : MonoBehaviour
         for (int i = 0; i < points.Length; i++) points[i] = trace[i].position;
         lineRenderer.positionCount = points.Length;
         lineRenderer.SetPositions(points);
-        SetWidth(camera);
-    }
-
-    // The width is set in pixels; an orthographic camera shows 2*orthographicSize units over the screen height.
-    private void SetWidth(Camera camera)
-    {
+        // The width is set in pixels; an orthographic camera shows 2*orthographicSize units over the screen height.
         float width = Option_Manager.GazeTrace_Width * 2f * camera.orthographicSize / Screen.height;
         lineRenderer.startWidth = width;
         lineRenderer.endWidth = width;
@@ -75,17 +75,10 @@ public class GazeLinkLine_Create : MonoBehaviour
 
     private void Clear()
     {
-        if (lineRenderer == null)
-        {
-            lineRenderer = GetComponent<LineRenderer>();
-            if (lineRenderer == null) lineRenderer = gameObject.AddComponent<LineRenderer>();
-            lineRenderer.useWorldSpace = true;
-        }
         trace.Clear();
         lineRenderer.positionCount = 0;
         lineRenderer.startColor = Option_Manager.GazeTrace_Color;
         lineRenderer.endColor = Option_Manager.GazeTrace_Color;
         lineRenderer.enabled = show;
-        if (Camera.main != null) SetWidth(Camera.main);
     }
 }

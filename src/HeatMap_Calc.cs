@@ -27,7 +27,6 @@ namespace HeatMap_Calc
         {
             int width = resolution[0];
             int height = resolution[1];
-            count = Math.Min(count, pos.GetLength(0));
 
             //スクリーン座標(左下原点)を画像座標(左上原点)へ
             PointF[] samples = new PointF[count];
@@ -40,7 +39,7 @@ namespace HeatMap_Calc
             Directory.CreateDirectory(folder);
             string stem = Path.Combine(folder, date);
 
-            if (heatmap) Save(HeatMap(samples, width, height, Math.Max(1, radius)), stem + "_HM.png");
+            if (heatmap) Save(HeatMap(samples, width, height, radius), stem + "_HM.png");
             if (line) Save(Path_Image(samples, width, height), stem + "_Line.png");
             if (point) Save(Point_Image(samples, width, height), stem + "_Point.png");
         }
@@ -115,7 +114,6 @@ namespace HeatMap_Calc
                 pen.StartCap = LineCap.Round;
                 pen.EndCap = LineCap.Round;
                 if (samples.Length >= 2) g.DrawLines(pen, samples);
-                else if (samples.Length == 1) Dot(g, pen.Brush, samples[0], LINE_WIDTH / 2);
             }
             return bitmap;
         }
@@ -129,14 +127,9 @@ namespace HeatMap_Calc
             {
                 g.Clear(Color.Transparent);
                 g.SmoothingMode = SmoothingMode.AntiAlias;
-                foreach (PointF p in samples) Dot(g, brush, p, DOT_RADIUS);
+                foreach (PointF p in samples) g.FillEllipse(brush, p.X - DOT_RADIUS, p.Y - DOT_RADIUS, 2 * DOT_RADIUS, 2 * DOT_RADIUS);
             }
             return bitmap;
-        }
-
-        private static void Dot(Graphics g, Brush brush, PointF p, float radius)
-        {
-            g.FillEllipse(brush, p.X - radius, p.Y - radius, 2 * radius, 2 * radius);
         }
 
         private static void Save(Bitmap bitmap, string path)

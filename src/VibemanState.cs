@@ -12,35 +12,28 @@ public static class VibemanState
 {
     private static Process driver;
     private static bool unavailable;
-    private static readonly object gate = new object();
 
     //振動デバイスへメッセージを送る
     public static void Write_Messeage(string message)
     {
-        lock (gate)
+        if (unavailable) return;
+        try
         {
-            if (unavailable) return;
-            try
-            {
-                if (driver == null) driver = StartDriver();
-                driver.StandardInput.WriteLine(message);
-                driver.StandardInput.Flush();
-            }
-            catch (Exception e)
-            {
-                unavailable = true;
-                UnityEngine.Debug.Log("Vibeman: no driver, vibration is off (" + e.Message + ")");
-            }
+            if (driver == null) driver = StartDriver();
+            driver.StandardInput.WriteLine(message);
+            driver.StandardInput.Flush();
+        }
+        catch (Exception e)
+        {
+            unavailable = true;
+            UnityEngine.Debug.Log("Vibeman: no driver, vibration is off (" + e.Message + ")");
         }
     }
 
     private static Process StartDriver()
     {
-        string path = Path.GetFullPath(Application.dataPath + "/../Vibeman/Vibeman.exe");
-        if (!File.Exists(path)) throw new FileNotFoundException(path + " not found");
-
         Process process = new Process();
-        process.StartInfo.FileName = path;
+        process.StartInfo.FileName = Path.GetFullPath(Application.dataPath + "/../Vibeman/Vibeman.exe");
         process.StartInfo.UseShellExecute = false;
         process.StartInfo.CreateNoWindow = true;
         process.StartInfo.RedirectStandardInput = true;

@@ -41,10 +41,11 @@ namespace Tests
         [InlineData("_HM.png", true, false, false)]
         [InlineData("_Line.png", false, true, false)]
         [InlineData("_Point.png", false, false, true)]
-        public void Image_has_the_resolution_and_marks_the_samples_with_y_flipped(string suffix, bool heat, bool line, bool dots)
+        public void A_flag_writes_only_its_own_image_at_the_resolution_marking_the_samples_with_y_flipped(string suffix, bool heat, bool line, bool dots)
         {
             Calc(heat, line, dots);
 
+            Assert.Equal(new[] { "D" + suffix }, Directory.GetFiles(folder).Select(Path.GetFileName).ToArray());
             using (Bitmap image = new Bitmap(Path.Combine(folder, "D" + suffix)))
             {
                 Assert.Equal(new Size(W, H), image.Size);
@@ -54,17 +55,6 @@ namespace Tests
                 Assert.Equal(0, image.GetPixel(10, 20).A);
                 Assert.Equal(0, image.GetPixel(W - 1, H - 1).A);
             }
-        }
-
-        [Theory]
-        [InlineData("D_HM.png", true, false, false)]
-        [InlineData("D_Line.png", false, true, false)]
-        [InlineData("D_Point.png", false, false, true)]
-        public void A_flag_writes_only_its_own_image(string file, bool heat, bool line, bool dots)
-        {
-            Calc(heat, line, dots);
-
-            Assert.Equal(new[] { file }, Directory.GetFiles(folder).Select(Path.GetFileName).ToArray());
         }
     }
 

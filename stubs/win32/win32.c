@@ -12,9 +12,3 @@ int GetCurrentThreadId(void) { return (int)syscall(SYS_gettid); }
 
 /* Nothing can be brought to the front. */
 int SetForegroundWindow(void *hwnd) { return 0; }
-
-void *SetWindowPos(void *hwnd, int after, int x, int y, int cx, int cy, int flags) { return 0; }
-
-int SetWindowText(void *hwnd, const void *text) { return 0; }
-
-int SetWindowTextW(void *hwnd, const void *text) { return 0; }
