@@ -31,7 +31,7 @@ static class MainScene
         camera.orthographic = true;
         camera.orthographicSize = 5f;
 
-        AudioSource selectSE = Sound("Select_SE");
+        AudioSource selectSE = Sound("Select_SE", null, BlankClip("Select_SE"));
 
         GameObject bgm = Obj("BGM", null, typeof(AudioSource), typeof(SetBGM));
         bgm.GetComponent<AudioSource>().loop = true;
@@ -47,9 +47,7 @@ static class MainScene
         GameObject finishTxt = Label("Finish_txt", textCanvas, "");
 
         GameObject canvas = Obj("Canvas", null, typeof(Canvas));
-        Slider timeSlider = Obj("Time_Slider", canvas, typeof(Slider)).GetComponent<Slider>();
-        timeSlider.minValue = 0f;
-        timeSlider.maxValue = 60f;
+        Slider timeSlider = MakeSlider("Time_Slider", canvas, 0f, 60f, false);
         timeSlider.value = 60f;
         Image damageImage = Obj("Damage_Image", canvas, typeof(Image)).GetComponent<Image>();
         damageImage.color = new Color(1f, 1f, 1f, 0f);
@@ -199,14 +197,6 @@ static class MainScene
         GameObject go = Obj(name, parent, typeof(Text));
         go.GetComponent<Text>().text = text;
         return go;
-    }
-
-    static AudioSource Sound(string name)
-    {
-        AudioSource source = Obj(name, null, typeof(AudioSource)).GetComponent<AudioSource>();
-        source.clip = BlankClip(name);
-        source.playOnAwake = false;
-        return source;
     }
 
     // The mute button (B or click), with its on/off sprites; the result scene has one too.

@@ -8,14 +8,11 @@ static class ResultScene
 {
     public static void Build()
     {
-        AudioSource bgm = Obj("BGM", null, typeof(AudioSource)).GetComponent<AudioSource>();
-        bgm.clip = BlankClip("Result_BGM");
+        AudioSource bgm = Sound("BGM", null, BlankClip("Result_BGM"));
         bgm.loop = true;
         bgm.playOnAwake = true;
 
-        AudioSource selectSE = Obj("Select_SE", null, typeof(AudioSource)).GetComponent<AudioSource>();
-        selectSE.clip = BlankClip("Select_SE");
-        selectSE.playOnAwake = false;
+        AudioSource selectSE = Sound("Select_SE", null, BlankClip("Select_SE"));
 
         // The labels (shown by mode) hold their counts. Created before Result_Manager, so the
         // comment's Text_Update starts before Result_Manager hides it.
@@ -57,17 +54,9 @@ static class ResultScene
         return Obj(count, Obj(label, canvas), typeof(Text));
     }
 
-    // A dwell button: its script (T), a Button for clicks, a sound source and the dwell slider.
+    // A dwell button: a Button for clicks and its own dwell script (T).
     static T DwellButton<T>(string name, GameObject canvas, AudioClip select) where T : MonoBehaviour
     {
-        GameObject button = Obj(name, canvas, typeof(Image), typeof(Button), typeof(AudioSource), typeof(T));
-        Slider slider = Obj("Slider", button, typeof(Slider)).GetComponent<Slider>();
-        slider.minValue = 0f;
-        slider.maxValue = 1f;
-        slider.value = 0f;
-        T script = button.GetComponent<T>();
-        Set(script, "slider", slider);
-        Set(script, "Select_Se", select);
-        return script;
+        return DwellScript<T>(Obj(name, canvas, typeof(Image), typeof(Button)), select);
     }
 }

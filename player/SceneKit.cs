@@ -1,8 +1,9 @@
 // The start's small kit for building scenes in code, as Unity's scene loader would: objects,
-// serialized fields and blank placeholder art.
+// serialized fields, the widgets every scene makes and blank placeholder art.
 using System;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.UI;
 
 static class SceneKit
 {
@@ -35,6 +36,34 @@ static class SceneKit
             }
         }
         throw new MissingFieldException(target.GetType().Name, field);
+    }
+
+    public static AudioSource Sound(string name, GameObject parent, AudioClip clip)
+    {
+        AudioSource source = Obj(name, parent, typeof(AudioSource)).GetComponent<AudioSource>();
+        source.clip = clip;
+        source.playOnAwake = false;
+        return source;
+    }
+
+    public static Slider MakeSlider(string name, GameObject parent, float min, float max, bool whole)
+    {
+        Slider slider = Obj(name, parent, typeof(Slider)).GetComponent<Slider>();
+        slider.minValue = min;
+        slider.maxValue = max;
+        slider.wholeNumbers = whole;
+        return slider;
+    }
+
+    // A button's own dwell script (T, e.g. a mode or result button): its sound source and its
+    // dwell slider.
+    public static T DwellScript<T>(GameObject button, AudioClip select) where T : MonoBehaviour
+    {
+        button.AddComponent<AudioSource>().playOnAwake = false;
+        T script = button.AddComponent<T>();
+        Set(script, "slider", MakeSlider("Slider", button, 0, 1, false));
+        Set(script, "Select_Se", select);
+        return script;
     }
 
     public static GameObject Prefab(GameObject go)

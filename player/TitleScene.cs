@@ -325,14 +325,6 @@ static class TitleScene
         bgmEntryPrefab = Prefab(entry);
     }
 
-    static AudioSource Sound(string name, GameObject parent, AudioClip clip)
-    {
-        AudioSource source = Obj(name, parent, typeof(AudioSource)).GetComponent<AudioSource>();
-        source.clip = clip;
-        source.playOnAwake = false;
-        return source;
-    }
-
     // A UI text; with a key it is translated.
     static Text Label(string name, GameObject parent, string key)
     {
@@ -367,15 +359,6 @@ static class TitleScene
         return go.GetComponent<Button>();
     }
 
-    static Slider MakeSlider(string name, GameObject parent, float min, float max, bool whole)
-    {
-        Slider slider = Obj(name, parent, typeof(Slider)).GetComponent<Slider>();
-        slider.minValue = min;
-        slider.maxValue = max;
-        slider.wholeNumbers = whole;
-        return slider;
-    }
-
     // A dropdown with its caption text and image and its item text, as TextMesh Pro makes one.
     static TMP_Dropdown Dropdown(string name, GameObject parent)
     {
@@ -399,12 +382,7 @@ static class TitleScene
     // A mode button: dwell gauge, sound and a click that starts the mode.
     static T ModeButton<T>(string name, GameObject parent, string key) where T : MonoBehaviour
     {
-        Button button = Btn(name, parent, key);
-        button.gameObject.AddComponent<AudioSource>().playOnAwake = false;
-        T mode = button.gameObject.AddComponent<T>();
-        Set(mode, "slider", MakeSlider("Slider", button.gameObject, 0, 1, false));
-        Set(mode, "Select_Se", selectClip);
-        return mode;
+        return DwellScript<T>(Btn(name, parent, key).gameObject, selectClip);
     }
 
     // An arrow button with its own Option_Arrow_Btn, clicked to the given method.
