@@ -34,7 +34,7 @@ namespace UnityEngine
 
         private static int Run(string line)
         {
-            if (line.Length == 0 || line.StartsWith("#"))
+            if (line.Length == 0)
             {
                 return 0;
             }
@@ -60,7 +60,7 @@ namespace UnityEngine
                     Input.Press(KeyCode.Mouse0, 1);
                     return 0;
                 case "wait":
-                    return Math.Max(0, (int)Math.Round(Number(rest) * 60f));
+                    return (int)Math.Round(Number(rest) * 60f);
                 case "quit":
                     Application.Quit();
                     return 0;
@@ -102,13 +102,7 @@ namespace UnityEngine
                 case "click":
                     if (Reachable(verb, go))
                     {
-                        bool handled = Hierarchy<IPointerDownHandler>(go, (h, e) => h.OnPointerDown(e));
-                        handled |= Hierarchy<IPointerUpHandler>(go, (h, e) => h.OnPointerUp(e));
-                        handled |= Hierarchy<IPointerClickHandler>(go, (h, e) => h.OnPointerClick(e));
-                        if (!handled)
-                        {
-                            Say("click " + PathOf(go) + ": nothing handles the click");
-                        }
+                        Hierarchy<IPointerClickHandler>(go, (h, e) => h.OnPointerClick(e));
                     }
                     break;
                 default:
@@ -131,14 +125,10 @@ namespace UnityEngine
             }
         }
 
+        // Not a number: the exception is logged and the command dropped.
         private static float Number(string s)
         {
-            float f;
-            if (!float.TryParse(s.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out f))
-            {
-                Say("Not a number: '" + s + "'");
-            }
-            return f;
+            return float.Parse(s, NumberStyles.Float, CultureInfo.InvariantCulture);
         }
 
         private static string LastWord(ref string rest)
@@ -150,16 +140,10 @@ namespace UnityEngine
         }
 
         // PATH: names from a scene root ("Canvas/Title_btn"), inactive objects too; "Name#2" is
-        // the second of the objects so named side by side. Else the first object whose path ends so.
+        // the second of the objects so named side by side.
         private static GameObject Find(string path)
         {
-            string[] parts = path.Trim().Trim('"').Trim('/').Split('/');
-            GameObject found = Walk(Level(null), parts, 0);
-            foreach (GameObject go in Engine.SceneObjects())
-            {
-                found = found ?? Walk(new List<GameObject> { go }, parts, 0);
-            }
-            return found;
+            return Walk(Level(null), path.Split('/'), 0);
         }
 
         private static GameObject Walk(List<GameObject> level, string[] parts, int index)
@@ -190,15 +174,6 @@ namespace UnityEngine
         private static GameObject FindWithRest(string rest, out string value)
         {
             value = "";
-            if (rest.StartsWith("\""))
-            {
-                int close = rest.IndexOf('"', 1);
-                if (close > 0)
-                {
-                    value = rest.Substring(close + 1).Trim();
-                    return Find(rest.Substring(1, close - 1));
-                }
-            }
             for (int end = rest.Length; end > 0; end = rest.LastIndexOf(' ', end - 1))
             {
                 GameObject go = Find(rest.Substring(0, end));
@@ -281,59 +256,37 @@ namespace UnityEngine
         // filters (on it and its parents) let the point through.
         private static bool Reachable(string verb, GameObject go)
         {
-            string why = null;
-            if (!go.activeInHierarchy)
+            bool reached = go.activeInHierarchy;
+            for (Transform t = go.transform; reached && !ReferenceEquals(t, null); t = t.m_Parent)
             {
-                why = "it is inactive";
-            }
-            for (Transform t = go.transform; why == null && !ReferenceEquals(t, null); t = t.m_Parent)
-            {
-                foreach (Component c in t.gameObject.m_Components.ToArray())
+                foreach (Component c in t.gameObject.m_Components)
                 {
                     Canvas canvas = c as Canvas;
                     ICanvasRaycastFilter filter = c as ICanvasRaycastFilter;
-                    if (canvas != null && !canvas.enabled)
-                    {
-                        why = "the canvas of '" + PathOf(t.gameObject) + "' is disabled";
-                    }
-                    else if (filter != null && (!(c is Behaviour) || ((Behaviour)c).isActiveAndEnabled)
-                        && !filter.IsRaycastLocationValid(ScreenPoint(go), null))
-                    {
-                        why = "the raycast filter " + c.GetType().Name + " on '" + PathOf(t.gameObject) + "' lets it through";
-                    }
-                    if (why != null)
-                    {
-                        break;
-                    }
+                    reached = reached && (canvas == null || canvas.enabled)
+                        && (filter == null || !((Behaviour)c).isActiveAndEnabled || filter.IsRaycastLocationValid(ScreenPoint(go), null));
                 }
             }
-            if (why != null)
+            if (!reached)
             {
-                Say(verb + " " + PathOf(go) + ": not reached (" + why + ")");
+                Say(verb + " " + PathOf(go) + ": not reached");
             }
-            return why == null;
+            return reached;
         }
 
-        private static PointerEventData EventData(GameObject go)
-        {
-            PointerEventData data = new PointerEventData(EventSystem.current);
-            data.position = ScreenPoint(go);
-            return data;
-        }
-
-        // Every handler on one object; behaviours only while active and enabled.
+        // Every handler on one object (all are behaviours), while active and enabled.
         private static bool Execute<T>(GameObject go, Action<T, PointerEventData> call) where T : class
         {
             bool handled = false;
             foreach (Component c in go.m_Components.ToArray())
             {
                 T handler = c as T;
-                if (handler != null && c.IsAlive && (!(c is Behaviour) || ((Behaviour)c).isActiveAndEnabled))
+                if (handler != null && ((Behaviour)c).isActiveAndEnabled)
                 {
                     handled = true;
                     try
                     {
-                        call(handler, EventData(go));
+                        call(handler, new PointerEventData(EventSystem.current));
                     }
                     catch (Exception e)
                     {
@@ -345,16 +298,15 @@ namespace UnityEngine
         }
 
         // The first object up from `go` that handles the event gets it (ExecuteHierarchy).
-        private static bool Hierarchy<T>(GameObject go, Action<T, PointerEventData> call) where T : class
+        private static void Hierarchy<T>(GameObject go, Action<T, PointerEventData> call) where T : class
         {
             for (Transform t = go.transform; !ReferenceEquals(t, null); t = t.m_Parent)
             {
                 if (Execute(t.gameObject, call))
                 {
-                    return true;
+                    return;
                 }
             }
-            return false;
         }
 
         // As the EventSystem: leaving the old object's branch and entering the new one's, up to
@@ -397,42 +349,26 @@ namespace UnityEngine
             return null;
         }
 
+        // Without the widget the exception is logged and the command dropped.
         private static void Widget(string verb, GameObject go, string value)
         {
             if (!Reachable(verb, go))
             {
                 return;
             }
-            Selectable selectable = go.GetComponent<Selectable>();
-            if (selectable != null && !selectable.IsInteractable())
+            if (verb == "select")
             {
-                Say(verb + " " + PathOf(go) + ": not interactable");
-                return;
+                go.GetComponent<TMP_Dropdown>().value = (int)Number(value);
             }
-            try
+            else if (verb == "slide")
             {
-                if (verb == "select" && go.GetComponent<TMP_Dropdown>() != null)
-                {
-                    go.GetComponent<TMP_Dropdown>().value = (int)Number(value);
-                }
-                else if (verb == "slide" && go.GetComponent<Slider>() != null)
-                {
-                    go.GetComponent<Slider>().value = Number(value);
-                }
-                else if (verb == "type" && go.GetComponent<InputField>() != null)
-                {
-                    InputField field = go.GetComponent<InputField>();
-                    field.text = value;
-                    field.onEndEdit.Invoke(value);
-                }
-                else
-                {
-                    Say(verb + " " + PathOf(go) + ": no " + (verb == "select" ? "TMP_Dropdown" : verb == "slide" ? "Slider" : "InputField"));
-                }
+                go.GetComponent<Slider>().value = Number(value);
             }
-            catch (Exception e)
+            else
             {
-                Debug.LogException(e);
+                InputField field = go.GetComponent<InputField>();
+                field.text = value;
+                field.onEndEdit.Invoke(value);
             }
         }
 
@@ -452,32 +388,19 @@ namespace UnityEngine
         // The scene roots, or the children of PATH, with their components.
         private static void List(string path)
         {
-            List<GameObject> items = new List<GameObject>();
-            if (path.Trim().Length == 0)
+            Transform parent = null;
+            if (path.Length > 0)
             {
-                foreach (GameObject go in Engine.SceneObjects())
-                {
-                    if (ReferenceEquals(go.transform.m_Parent, null))
-                    {
-                        items.Add(go);
-                    }
-                }
-            }
-            else
-            {
-                GameObject parent = Find(path);
-                if (parent == null)
+                GameObject found = Find(path);
+                if (found == null)
                 {
                     Say("ls: no object '" + path + "'");
                     return;
                 }
-                foreach (Transform child in parent.transform.m_Children)
-                {
-                    items.Add(child.gameObject);
-                }
+                parent = found.transform;
             }
             StringBuilder text = new StringBuilder();
-            foreach (GameObject go in items)
+            foreach (GameObject go in Level(parent))
             {
                 List<string> names = new List<string>();
                 foreach (Component c in go.m_Components)

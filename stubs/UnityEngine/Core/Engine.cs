@@ -17,7 +17,7 @@ namespace UnityEngine
         internal static readonly List<KeyValuePair<string, Action>> Scenes = new List<KeyValuePair<string, Action>>();
         private static readonly Dictionary<int, int> s_SceneIndex = new Dictionary<int, int>();
         private static readonly List<Coroutine> s_Coroutines = new List<Coroutine>();
-        private static readonly List<Object> s_Destroy = new List<Object>();
+        private static readonly List<GameObject> s_Destroy = new List<GameObject>();
         private static readonly List<Action> s_EndOfFrame = new List<Action>();
         private static readonly Dictionary<Type, Dictionary<string, MethodInfo>> s_Messages = new Dictionary<Type, Dictionary<string, MethodInfo>>();
         private static int s_NextScene;
@@ -45,29 +45,25 @@ namespace UnityEngine
         {
             foreach (GameObject go in Objects.ToArray())
             {
-                if (go.IsAlive && !go.IsPrefab)
+                if (!go.IsPrefab)
                 {
                     yield return go;
                 }
             }
         }
 
-        // Components (or GameObjects) of a type: of active objects, or of all objects and prefabs.
+        // Components of a type: of active objects, or of all objects and prefabs.
         internal static IEnumerable<Object> FindAll(Type type, bool everything)
         {
-            foreach (GameObject go in Objects.ToArray())
+            foreach (GameObject go in Objects)
             {
-                if (!go.IsAlive || (!everything && (go.IsPrefab || !go.activeInHierarchy)))
+                if (!everything && (go.IsPrefab || !go.activeInHierarchy))
                 {
                     continue;
                 }
-                if (type.IsInstanceOfType(go))
+                foreach (Component c in go.m_Components)
                 {
-                    yield return go;
-                }
-                foreach (Component c in go.m_Components.ToArray())
-                {
-                    if (type.IsInstanceOfType(c) && c.IsAlive)
+                    if (type.IsInstanceOfType(c))
                     {
                         yield return c;
                     }
@@ -75,33 +71,15 @@ namespace UnityEngine
             }
         }
 
+        // The scripts destroy only GameObjects.
         internal static void Destroy(Object obj)
         {
-            if (!ReferenceEquals(obj, null) && !s_Destroy.Contains(obj))
-            {
-                s_Destroy.Add(obj);
-            }
+            s_Destroy.Add((GameObject)obj);
         }
 
         private static void DestroyPending()
         {
-            while (s_Destroy.Count > 0)
-            {
-                Object[] batch = s_Destroy.ToArray();
-                s_Destroy.Clear();
-                foreach (Object obj in batch)
-                {
-                    DestroyNow(obj);
-                }
-            }
-            Objects.RemoveAll(go => go.m_Destroyed);
-        }
-
-        private static void DestroyNow(Object obj)
-        {
-            GameObject go = obj as GameObject;
-            Component component = obj as Component;
-            if (!ReferenceEquals(go, null))
+            foreach (GameObject go in s_Destroy)
             {
                 if (!ReferenceEquals(go.m_Transform.m_Parent, null))
                 {
@@ -110,18 +88,8 @@ namespace UnityEngine
                 }
                 MarkDestroyed(go);
             }
-            else if (!ReferenceEquals(component, null) && !(component is Transform))
-            {
-                component.m_Destroyed = true;
-                if (!ReferenceEquals(component.m_GameObject, null))
-                {
-                    component.m_GameObject.m_Components.Remove(component);
-                }
-            }
-            else if (ReferenceEquals(component, null))
-            {
-                obj.m_Destroyed = true;
-            }
+            s_Destroy.Clear();
+            Objects.RemoveAll(go => go.m_Destroyed);
             StopCoroutines(c => !c.m_Owner.IsAlive);
         }
 
@@ -138,31 +106,15 @@ namespace UnityEngine
             }
         }
 
+        // The scripts keep root GameObjects of the scene.
         internal static void DontDestroyOnLoad(Object target)
         {
-            GameObject go = target as GameObject;
-            if (ReferenceEquals(go, null) && target is Component)
-            {
-                go = ((Component)target).gameObject;
-            }
-            if (ReferenceEquals(go, null))
-            {
-                return;
-            }
-            if (!ReferenceEquals(go.m_Transform.m_Parent, null))
-            {
-                Debug.LogWarning("DontDestroyOnLoad only works for root GameObjects or components on root GameObjects.");
-                return;
-            }
-            if (go.m_SceneHandle != PrefabScene)
-            {
-                go.m_SceneHandle = DontDestroyScene;
-            }
+            ((GameObject)target).m_SceneHandle = DontDestroyScene;
         }
 
+        // The start makes prefabs of root objects.
         internal static GameObject MakePrefab(GameObject go)
         {
-            go.m_Transform.SetParent(null, true);
             go.m_SceneHandle = PrefabScene;
             return go;
         }
@@ -187,7 +139,7 @@ namespace UnityEngine
             {
                 foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (m.Name == name && m.GetParameters().Length <= 1 && !m.IsGenericMethodDefinition)
+                    if (m.Name == name)
                     {
                         found = m;
                         break;
@@ -212,11 +164,7 @@ namespace UnityEngine
             }
             catch (TargetInvocationException e)
             {
-                Debug.LogException(e.InnerException ?? e);
-            }
-            catch (Exception e)
-            {
-                Debug.LogException(e);
+                Debug.LogException(e.InnerException);
             }
             return null;
         }
@@ -225,7 +173,7 @@ namespace UnityEngine
         {
             foreach (Component c in go.m_Components.ToArray())
             {
-                if (c.m_Awoken && c.IsAlive)
+                if (c.m_Awoken)
                 {
                     Send(c, name, arg);
                 }
@@ -234,27 +182,30 @@ namespace UnityEngine
 
         internal static void Awake(Component c)
         {
-            if (!c.m_Awoken && c.IsAlive)
+            if (!c.m_Awoken)
             {
                 c.m_Awoken = true;
                 Send(c, "Awake");
             }
         }
 
-        // Awake for the components of the active objects of a hierarchy, parents first.
-        internal static void WakeTree(GameObject go)
+        // Awake for the components of an active object (not a prefab), until one of them
+        // deactivates it.
+        private static void WakeObject(GameObject go)
         {
-            if (!go.IsAlive || !go.activeInHierarchy || go.IsPrefab)
-            {
-                return;
-            }
             foreach (Component c in go.m_Components.ToArray())
             {
-                if (go.activeInHierarchy)
+                if (go.activeInHierarchy && !go.IsPrefab)
                 {
                     Awake(c);
                 }
             }
+        }
+
+        // Awake for the components of the active objects of a hierarchy, parents first.
+        internal static void WakeTree(GameObject go)
+        {
+            WakeObject(go);
             foreach (Transform child in go.m_Transform.m_Children.ToArray())
             {
                 WakeTree(child.m_GameObject);
@@ -270,13 +221,13 @@ namespace UnityEngine
             }
             else if (wasActive && !now)
             {
-                StopCoroutines(c => !c.m_Owner.IsAlive || !c.m_Owner.gameObject.activeInHierarchy);
+                StopCoroutines(c => !c.m_Owner.gameObject.activeInHierarchy);
             }
         }
 
         private static bool Ready(Component c)
         {
-            return c.m_Started && c.IsAlive && c.IsEnabled && c.m_GameObject.activeInHierarchy;
+            return c.m_Started && c.IsEnabled && c.m_GameObject.activeInHierarchy;
         }
 
         // Start, once, before a behaviour's first Update (an IEnumerator Start runs as a coroutine).
@@ -286,11 +237,11 @@ namespace UnityEngine
             {
                 foreach (Component c in go.m_Components.ToArray())
                 {
-                    if (c.m_Awoken && !c.m_Started && c.IsAlive && c.IsEnabled && go.activeInHierarchy && !s_Destroy.Contains(go))
+                    if (c.m_Awoken && !c.m_Started && c.IsEnabled && go.activeInHierarchy && !s_Destroy.Contains(go))
                     {
                         c.m_Started = true;
                         IEnumerator routine = Send(c, "Start") as IEnumerator;
-                        if (routine != null && c is MonoBehaviour)
+                        if (routine != null)
                         {
                             StartCoroutine((MonoBehaviour)c, routine);
                         }
@@ -317,16 +268,6 @@ namespace UnityEngine
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
-            if (routine == null)
-            {
-                Debug.LogError("StartCoroutine: the routine is null");
-                return null;
-            }
-            if (!owner.IsAlive || !owner.gameObject.activeInHierarchy)
-            {
-                Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
-                return null;
-            }
             Coroutine co = new Coroutine(owner, routine);
             s_Coroutines.Add(co);
             Step(co);
@@ -357,15 +298,6 @@ namespace UnityEngine
                 co.m_Frame = Time.frameCount;
                 co.m_Wait = Coroutine.Wait.NextFrame;
                 Coroutine inner = y as Coroutine;
-                if (y is IEnumerator)
-                {
-                    inner = new Coroutine(co.m_Owner, (IEnumerator)y);
-                    s_Coroutines.Add(inner);
-                    inner.m_Waiter = co;
-                    co.m_Wait = Coroutine.Wait.Other;
-                    Step(inner);
-                    return;
-                }
                 if (inner != null)
                 {
                     if (inner.m_Done)
@@ -393,7 +325,7 @@ namespace UnityEngine
         {
             co.m_Done = true;
             Coroutine waiter = co.m_Waiter;
-            if (waiter != null && !waiter.m_Done && waiter.m_Wait == Coroutine.Wait.Other)
+            if (waiter != null && !waiter.m_Done)
             {
                 Step(waiter);
             }
@@ -420,11 +352,6 @@ namespace UnityEngine
                 {
                     continue;
                 }
-                if (!co.m_Owner.IsAlive)
-                {
-                    co.m_Done = true;
-                    continue;
-                }
                 bool later = co.m_Frame < Time.frameCount;
                 bool resume = endOfFrame
                     ? co.m_Wait == Coroutine.Wait.EndOfFrame
@@ -443,10 +370,6 @@ namespace UnityEngine
         internal static string SceneName(int handle)
         {
             int index;
-            if (handle == DontDestroyScene)
-            {
-                return "DontDestroyOnLoad";
-            }
             return s_SceneIndex.TryGetValue(handle, out index) ? Scenes[index].Key : null;
         }
 
@@ -476,43 +399,23 @@ namespace UnityEngine
         internal static void LoadNow(int index)
         {
             Scene previous = new Scene(ActiveScene);
-            foreach (GameObject go in Objects.ToArray())
+            foreach (GameObject go in Objects)
             {
-                if (go.IsAlive && ReferenceEquals(go.m_Transform.m_Parent, null) && go.m_SceneHandle != DontDestroyScene && go.m_SceneHandle != PrefabScene)
+                if (ReferenceEquals(go.m_Transform.m_Parent, null) && go.m_SceneHandle != DontDestroyScene && go.m_SceneHandle != PrefabScene)
                 {
-                    DestroyNow(go);
+                    s_Destroy.Add(go);
                 }
             }
-            Objects.RemoveAll(go => go.m_Destroyed);
-            s_MouseOver = null;
+            DestroyPending();
             ActiveScene = ++s_NextScene;
             s_SceneIndex[ActiveScene] = index;
             int first = Objects.Count;
             Building = true;
-            try
-            {
-                Scenes[index].Value();
-            }
-            catch (Exception e)
-            {
-                Debug.LogException(e);
-            }
-            finally
-            {
-                Building = false;
-            }
+            Scenes[index].Value();
+            Building = false;
             foreach (GameObject go in Objects.GetRange(first, Objects.Count - first))
             {
-                if (go.IsAlive && !go.IsPrefab && go.activeInHierarchy)
-                {
-                    foreach (Component c in go.m_Components.ToArray())
-                    {
-                        if (go.activeInHierarchy)
-                        {
-                            Awake(c);
-                        }
-                    }
-                }
+                WakeObject(go);
             }
             SceneManager.RaiseActiveSceneChanged(previous, new Scene(ActiveScene));
         }
@@ -521,10 +424,7 @@ namespace UnityEngine
 
         internal static void AtEndOfFrame(Action action)
         {
-            lock (s_EndOfFrame)
-            {
-                s_EndOfFrame.Add(action);
-            }
+            s_EndOfFrame.Add(action);
         }
 
         internal static void RequestQuit()
@@ -541,10 +441,6 @@ namespace UnityEngine
 
         private static void Quit()
         {
-            if (Quitting)
-            {
-                return;
-            }
             Quitting = true;
             foreach (GameObject go in SceneObjects())
             {
@@ -554,85 +450,60 @@ namespace UnityEngine
 
         internal static void Frame()
         {
-            Context.Install();
+            SynchronizationContext.SetSynchronizationContext(Context);
             InFrame = true;
-            try
+            Time.frameCount++;
+            Time.deltaTime = Time.timeScale / 60f;
+            Time.s_Time += Time.deltaTime;
+            Time.s_UnscaledTime += 1.0 / 60.0;
+            Input.BeginFrame();
+            RunStarts();
+
+            float frameDelta = Time.deltaTime;
+            s_FixedTime += frameDelta;
+            while (s_FixedTime >= Time.fixedDeltaTime - 1e-6)
             {
-                Time.frameCount++;
-                Time.deltaTime = Time.timeScale / 60f;
-                Time.s_Time += Time.deltaTime;
-                Time.s_UnscaledTime += 1.0 / 60.0;
-                Input.BeginFrame();
-                RunStarts();
+                s_FixedTime -= Time.fixedDeltaTime;
+                Time.deltaTime = Time.fixedDeltaTime;
+                Broadcast("FixedUpdate");
+                Physics.Step();
+            }
+            Time.deltaTime = frameDelta;
 
-                float frameDelta = Time.deltaTime;
-                s_FixedTime += frameDelta;
-                while (s_FixedTime >= Time.fixedDeltaTime - 1e-6 && Time.fixedDeltaTime > 0f)
+            MouseMessages();
+            RunStarts();
+            foreach (GameObject go in SceneObjects())
+            {
+                Animator animator = go.GetComponent<Animator>();
+                if (animator != null && animator.enabled && go.activeInHierarchy)
                 {
-                    s_FixedTime -= Time.fixedDeltaTime;
-                    Time.deltaTime = Time.fixedDeltaTime;
-                    Broadcast("FixedUpdate");
-                    Physics.Step();
+                    animator.Tick(Time.deltaTime);
                 }
-                Time.deltaTime = frameDelta;
+            }
+            Broadcast("Update");
+            RunCoroutines(false);
+            Context.Run();
 
-                MouseMessages();
-                RunStarts();
-                foreach (GameObject go in SceneObjects())
-                {
-                    Animator animator = go.GetComponent<Animator>();
-                    if (animator != null && animator.enabled && go.activeInHierarchy)
-                    {
-                        try
-                        {
-                            animator.Tick(Time.deltaTime);
-                        }
-                        catch (Exception e)
-                        {
-                            Debug.LogException(e);
-                        }
-                    }
-                }
-                Broadcast("Update");
-                RunCoroutines(false);
-                Context.Run();
-
-                RunCoroutines(true);
-                Action[] actions;
-                lock (s_EndOfFrame)
-                {
-                    actions = s_EndOfFrame.ToArray();
-                    s_EndOfFrame.Clear();
-                }
-                foreach (Action action in actions)
-                {
-                    try
-                    {
-                        action();
-                    }
-                    catch (Exception e)
-                    {
-                        Debug.LogException(e);
-                    }
-                }
+            RunCoroutines(true);
+            foreach (Action action in s_EndOfFrame)
+            {
+                action();
+            }
+            s_EndOfFrame.Clear();
+            DestroyPending();
+            if (s_PendingLoad >= 0)
+            {
+                int index = s_PendingLoad;
+                s_PendingLoad = -1;
+                LoadNow(index);
                 DestroyPending();
-                if (s_PendingLoad >= 0)
-                {
-                    int index = s_PendingLoad;
-                    s_PendingLoad = -1;
-                    LoadNow(index);
-                    DestroyPending();
-                }
-                if (s_QuitRequested)
-                {
-                    Quit();
-                }
             }
-            finally
+            if (s_QuitRequested)
             {
-                Input.EndFrame();
-                InFrame = false;
+                Quit();
             }
+            Input.EndFrame();
+            InFrame = false;
         }
 
         // OnMouseEnter/OnMouseExit for the collider under the mouse (its rigidbody's object where
@@ -669,36 +540,12 @@ namespace UnityEngine
     internal sealed class FrameContext : SynchronizationContext
     {
         private readonly Queue<KeyValuePair<SendOrPostCallback, object>> m_Queue = new Queue<KeyValuePair<SendOrPostCallback, object>>();
-        private int m_MainThread = -1;
-
-        internal void Install()
-        {
-            m_MainThread = Thread.CurrentThread.ManagedThreadId;
-            if (Current != this)
-            {
-                SetSynchronizationContext(this);
-            }
-        }
 
         public override void Post(SendOrPostCallback d, object state)
         {
             lock (m_Queue)
             {
                 m_Queue.Enqueue(new KeyValuePair<SendOrPostCallback, object>(d, state));
-            }
-        }
-
-        public override void Send(SendOrPostCallback d, object state)
-        {
-            if (Thread.CurrentThread.ManagedThreadId == m_MainThread)
-            {
-                d(state);
-                return;
-            }
-            using (ManualResetEvent done = new ManualResetEvent(false))
-            {
-                Post(s => { try { d(s); } finally { done.Set(); } }, state);
-                done.WaitOne();
             }
         }
 

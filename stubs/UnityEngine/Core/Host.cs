@@ -10,10 +10,7 @@ namespace UnityEngine
 {
     public static class Host
     {
-        private static readonly object s_LogGate = new object();
-        private static TextWriter s_Log = Console.Out;
         private static string s_DataPath;
-        private static string s_PersistentDataPath;
 
         // Default: <exe folder>/<exe name>_Data.
         public static string DataPath
@@ -22,8 +19,7 @@ namespace UnityEngine
             {
                 if (s_DataPath == null)
                 {
-                    Assembly entry = Assembly.GetEntryAssembly();
-                    string exe = entry != null ? entry.Location : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Game.exe");
+                    string exe = Assembly.GetEntryAssembly().Location;
                     s_DataPath = Path.Combine(Path.GetDirectoryName(exe), Path.GetFileNameWithoutExtension(exe) + "_Data");
                 }
                 return s_DataPath;
@@ -32,44 +28,11 @@ namespace UnityEngine
         }
 
         // Default: $GAME_SAVE_DIR, else <ApplicationData>/Game.
-        public static string PersistentDataPath
-        {
-            get
-            {
-                if (s_PersistentDataPath == null)
-                {
-                    s_PersistentDataPath = Environment.GetEnvironmentVariable("GAME_SAVE_DIR")
-                        ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Game");
-                }
-                return s_PersistentDataPath;
-            }
-            set { s_PersistentDataPath = value; }
-        }
+        public static string PersistentDataPath { get; set; } = Environment.GetEnvironmentVariable("GAME_SAVE_DIR")
+            ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Game");
 
         // Where Debug.Log and the commands write, one line (or one message) at a time.
-        public static TextWriter Log
-        {
-            get
-            {
-                lock (s_LogGate)
-                {
-                    return s_Log;
-                }
-            }
-            set
-            {
-                lock (s_LogGate)
-                {
-                    s_Log = value ?? Console.Out;
-                }
-            }
-        }
-
-        // Application.Quit was called (OnApplicationQuit has been sent).
-        public static bool Quitting
-        {
-            get { return Engine.Quitting; }
-        }
+        public static TextWriter Log { get; set; } = Console.Out;
 
         // Build order = call order. Objects made while `build` runs belong to the scene being
         // loaded; their components wake after the whole build.
@@ -92,11 +55,6 @@ namespace UnityEngine
         // Loads scene 0 without running frames.
         public static void Boot()
         {
-            if (Engine.Scenes.Count == 0)
-            {
-                throw new InvalidOperationException("Host.Boot: no scene was added");
-            }
-            Engine.Context.Install();
             Engine.LoadNow(0);
         }
 
@@ -109,7 +67,7 @@ namespace UnityEngine
         public static void Command(string line)
         {
             int frames = Commands.Execute(line);
-            for (int i = 0; i < frames && !Quitting; i++)
+            for (int i = 0; i < frames; i++)
             {
                 Frame();
             }
@@ -125,23 +83,12 @@ namespace UnityEngine
             Thread reader = new Thread(() =>
             {
                 string line;
-                try
+                while ((line = commands.ReadLine()) != null)
                 {
-                    while ((line = commands.ReadLine()) != null)
+                    lock (queue)
                     {
-                        lock (queue)
-                        {
-                            queue.Enqueue(line);
-                        }
+                        queue.Enqueue(line);
                     }
-                }
-                catch (ThreadAbortException)
-                {
-                    // The program is ending.
-                }
-                catch (Exception e)
-                {
-                    Debug.LogException(e);
                 }
                 lock (queue)
                 {
@@ -156,9 +103,9 @@ namespace UnityEngine
             Stopwatch clock = Stopwatch.StartNew();
             long frame = 0;
             int waiting = 0;
-            while (!Quitting)
+            while (!Engine.Quitting)
             {
-                while (waiting == 0 && !Quitting)
+                while (waiting <= 0 && !Engine.Quitting)
                 {
                     string line = null;
                     bool end;
@@ -180,7 +127,7 @@ namespace UnityEngine
                     }
                     waiting = Commands.Execute(line);
                 }
-                if (Quitting)
+                if (Engine.Quitting)
                 {
                     break;
                 }
@@ -196,7 +143,6 @@ namespace UnityEngine
                     Thread.Sleep((int)ahead);
                 }
             }
-            Log.Flush();
         }
     }
 }
