@@ -15,7 +15,7 @@ namespace UnityEngine
 
         public bool IsName(string name)
         {
-            return m_Name != null && (name == m_Name || name == "Base Layer." + m_Name);
+            return name == m_Name;
         }
     }
 
@@ -53,13 +53,9 @@ namespace UnityEngine
         }
 
         // pose(secondsInState) is called each frame while in the state.
-        public void AddState(string name, Action<float> pose = null)
+        public void AddState(string name, Action<float> pose)
         {
             m_States[name] = pose;
-            if (m_Default == null)
-            {
-                m_Default = name;
-            }
         }
 
         public void SetDefaultState(string name)
@@ -67,7 +63,7 @@ namespace UnityEngine
             m_Default = name;
         }
 
-        // from == null: from any state. The trigger is used up when the transition fires.
+        // The trigger is used up when the transition fires.
         public void AddTrigger(string from, string trigger, string to)
         {
             m_Transitions.Add(new Transition { From = from, Trigger = trigger, To = to });
@@ -105,9 +101,7 @@ namespace UnityEngine
                 m_StateTime += deltaTime;
                 foreach (Transition t in m_Transitions)
                 {
-                    bool fire = t.Trigger != null
-                        ? (t.From == null || t.From == m_Current) && GetBool(t.Trigger)
-                        : t.From == m_Current && m_StateTime >= t.Seconds;
+                    bool fire = t.From == m_Current && (t.Trigger != null ? GetBool(t.Trigger) : m_StateTime >= t.Seconds);
                     if (fire)
                     {
                         if (t.Trigger != null)
@@ -120,11 +114,7 @@ namespace UnityEngine
                     }
                 }
             }
-            Action<float> pose;
-            if (m_States.TryGetValue(m_Current, out pose) && pose != null)
-            {
-                pose(m_StateTime);
-            }
+            m_States[m_Current](m_StateTime);
         }
 
         public override string Describe()

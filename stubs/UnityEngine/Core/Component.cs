@@ -1,5 +1,4 @@
 // Stand-in for Unity's engine core (components, behaviours, coroutines): state only, no rendering.
-using System;
 using System.Collections;
 using System.Reflection;
 
@@ -21,32 +20,9 @@ namespace UnityEngine
             get { return m_GameObject.m_Transform; }
         }
 
-        public string tag
-        {
-            get { return m_GameObject.tag; }
-            set { m_GameObject.tag = value; }
-        }
-
         internal override string GetName()
         {
-            return ReferenceEquals(m_GameObject, null) ? base.GetName() : m_GameObject.name;
-        }
-
-        internal override void SetName(string value)
-        {
-            if (ReferenceEquals(m_GameObject, null))
-            {
-                base.SetName(value);
-            }
-            else
-            {
-                m_GameObject.name = value;
-            }
-        }
-
-        internal override bool IsAlive
-        {
-            get { return !m_Destroyed && (ReferenceEquals(m_GameObject, null) || m_GameObject.IsAlive); }
+            return m_GameObject.name;
         }
 
         // Enabled as far as the frame loop is concerned (Behaviour overrides).
@@ -55,34 +31,14 @@ namespace UnityEngine
             get { return true; }
         }
 
-        public bool CompareTag(string tag)
-        {
-            return m_GameObject.CompareTag(tag);
-        }
-
         public T GetComponent<T>()
         {
             return m_GameObject.GetComponent<T>();
         }
 
-        public Component GetComponent(Type type)
+        public T[] GetComponentsInChildren<T>()
         {
-            return m_GameObject.GetComponent(type);
-        }
-
-        public T[] GetComponents<T>()
-        {
-            return m_GameObject.GetComponents<T>();
-        }
-
-        public T GetComponentInChildren<T>(bool includeInactive = false)
-        {
-            return m_GameObject.GetComponentInChildren<T>(includeInactive);
-        }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
-        {
-            return m_GameObject.GetComponentsInChildren<T>(includeInactive);
+            return m_GameObject.GetComponentsInChildren<T>();
         }
 
         // The component's state for the `show` command; widgets add theirs.
@@ -94,27 +50,21 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        internal bool m_Enabled = true;
-
-        public bool enabled
-        {
-            get { return m_Enabled; }
-            set { m_Enabled = value; }
-        }
+        public bool enabled { get; set; } = true;
 
         public bool isActiveAndEnabled
         {
-            get { return m_Enabled && IsAlive && m_GameObject.activeInHierarchy; }
+            get { return enabled && IsAlive && m_GameObject.activeInHierarchy; }
         }
 
         internal override bool IsEnabled
         {
-            get { return m_Enabled; }
+            get { return enabled; }
         }
 
         public override string Describe()
         {
-            return "enabled=" + m_Enabled;
+            return "enabled=" + enabled;
         }
     }
 
@@ -126,47 +76,16 @@ namespace UnityEngine
             return Engine.StartCoroutine(this, routine);
         }
 
+        // By the name of a method of this behaviour's class (private too) that returns IEnumerator.
         public Coroutine StartCoroutine(string methodName)
         {
-            return StartCoroutine(methodName, null);
+            MethodInfo m = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            return StartCoroutine((IEnumerator)m.Invoke(this, null));
         }
-
-        // By the name of a method of this behaviour (private too) that returns IEnumerator.
-        public Coroutine StartCoroutine(string methodName, object value)
-        {
-            for (Type t = GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
-            {
-                foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                {
-                    int count = m.GetParameters().Length;
-                    if (m.Name == methodName && typeof(IEnumerator).IsAssignableFrom(m.ReturnType) && (count == 0 || (count == 1 && value != null)))
-                    {
-                        IEnumerator routine = (IEnumerator)m.Invoke(this, count == 0 ? null : new[] { value });
-                        return Engine.StartCoroutine(this, routine);
-                    }
-                }
-            }
-            Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
-            return null;
-        }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            Engine.StopCoroutines(c => c == routine);
-        }
-
-        public void StopAllCoroutines()
-        {
-            Engine.StopCoroutines(c => c.m_Owner == this);
-        }
-    }
-
-    public class YieldInstruction
-    {
     }
 
     // Scaled game time.
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float m_Seconds;
 
@@ -176,11 +95,11 @@ namespace UnityEngine
         }
     }
 
-    public sealed class WaitForEndOfFrame : YieldInstruction
+    public sealed class WaitForEndOfFrame
     {
     }
 
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal enum Wait
         {

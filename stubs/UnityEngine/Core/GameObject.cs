@@ -10,11 +10,6 @@ namespace UnityEngine
         internal Transform m_Transform;
         internal bool m_ActiveSelf = true;
         internal int m_SceneHandle;
-        private string m_Tag = "Untagged";
-
-        public GameObject() : this("New Game Object")
-        {
-        }
 
         public GameObject(string name)
         {
@@ -22,14 +17,6 @@ namespace UnityEngine
             m_Transform = new Transform();
             Attach(m_Transform);
             Engine.Register(this);
-        }
-
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (Type type in components)
-            {
-                AddComponent(type);
-            }
         }
 
         public Transform transform
@@ -42,11 +29,7 @@ namespace UnityEngine
             get { return this; }
         }
 
-        public string tag
-        {
-            get { return m_Tag; }
-            set { m_Tag = value ?? "Untagged"; }
-        }
+        public string tag { get; set; } = "Untagged";
 
         public int layer { get; set; }
 
@@ -58,11 +41,6 @@ namespace UnityEngine
         public bool activeInHierarchy
         {
             get { return m_ActiveSelf && (m_Transform.m_Parent == null || m_Transform.m_Parent.m_GameObject.activeInHierarchy); }
-        }
-
-        public SceneManagement.Scene scene
-        {
-            get { return new SceneManagement.Scene(SceneHandle); }
         }
 
         // The scene of an object is its root's.
@@ -78,10 +56,6 @@ namespace UnityEngine
 
         public void SetActive(bool value)
         {
-            if (m_ActiveSelf == value)
-            {
-                return;
-            }
             bool was = activeInHierarchy;
             m_ActiveSelf = value;
             Engine.ActiveChanged(this, was);
@@ -89,7 +63,7 @@ namespace UnityEngine
 
         public bool CompareTag(string tag)
         {
-            return m_Tag == tag;
+            return this.tag == tag;
         }
 
         internal void Attach(Component component)
@@ -103,19 +77,11 @@ namespace UnityEngine
         {
             Transform old = m_Transform;
             replacement.m_GameObject = this;
-            replacement.CopyLocal(old);
             replacement.m_Parent = old.m_Parent;
             if (old.m_Parent != null)
             {
                 old.m_Parent.m_Children[old.m_Parent.m_Children.IndexOf(old)] = replacement;
             }
-            replacement.m_Children.AddRange(old.m_Children);
-            foreach (Transform child in old.m_Children)
-            {
-                child.m_Parent = replacement;
-            }
-            old.m_Children.Clear();
-            old.m_Destroyed = true;
             m_Components[m_Components.IndexOf(old)] = replacement;
             m_Transform = replacement;
         }
@@ -129,27 +95,17 @@ namespace UnityEngine
         // build it waits for the end of the build.
         public Component AddComponent(Type componentType)
         {
-            if (componentType == typeof(RectTransform) || componentType == typeof(Transform))
+            if (componentType == typeof(RectTransform))
             {
-                if (componentType == typeof(RectTransform) && !(m_Transform is RectTransform))
+                if (!(m_Transform is RectTransform))
                 {
                     ReplaceTransform(new RectTransform());
                 }
                 return m_Transform;
             }
-            if (!typeof(Component).IsAssignableFrom(componentType) || componentType.IsAbstract)
-            {
-                throw new ArgumentException("AddComponent: " + componentType + " is not a component that can be added");
-            }
             foreach (RequireComponent require in componentType.GetCustomAttributes(typeof(RequireComponent), true))
             {
-                foreach (Type required in new[] { require.m_Type0, require.m_Type1, require.m_Type2 })
-                {
-                    if (required != null && ReferenceEquals(GetComponent(required), null))
-                    {
-                        AddComponent(required);
-                    }
-                }
+                AddComponent(require.m_Type0);
             }
             Component component = (Component)Activator.CreateInstance(componentType, true);
             Attach(component);
@@ -172,18 +128,6 @@ namespace UnityEngine
             return default(T);
         }
 
-        public Component GetComponent(Type type)
-        {
-            foreach (Component c in m_Components)
-            {
-                if (type.IsInstanceOfType(c) && c.IsAlive)
-                {
-                    return c;
-                }
-            }
-            return null;
-        }
-
         public T[] GetComponents<T>()
         {
             List<T> found = new List<T>();
@@ -197,42 +141,41 @@ namespace UnityEngine
             return found.ToArray();
         }
 
-        public T GetComponentInChildren<T>(bool includeInactive = false)
+        public T GetComponentInChildren<T>()
         {
-            T[] found = GetComponentsInChildren<T>(includeInactive);
+            T[] found = GetComponentsInChildren<T>();
             return found.Length > 0 ? found[0] : default(T);
         }
 
-        // Self first, then the children depth first; inactive objects only if asked.
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
+        // Self first, then the children depth first; active objects only.
+        public T[] GetComponentsInChildren<T>()
         {
             List<T> found = new List<T>();
-            Collect(this, includeInactive, found);
+            Collect(this, found);
             return found.ToArray();
         }
 
-        private static void Collect<T>(GameObject go, bool includeInactive, List<T> found)
+        private static void Collect<T>(GameObject go, List<T> found)
         {
-            if (!includeInactive && !go.activeInHierarchy)
+            if (!go.activeInHierarchy)
             {
                 return;
             }
             found.AddRange(go.GetComponents<T>());
             foreach (Transform child in go.m_Transform.m_Children)
             {
-                Collect(child.m_GameObject, includeInactive, found);
+                Collect(child.m_GameObject, found);
             }
         }
 
-        // By name, or by path ("Canvas/Title_btn": the names of the object and its parents;
-        // a leading "/" ties the first name to a root). Active objects only.
+        // By name, or by path ("Canvas/Title_btn": the names of the object and its parents).
+        // Active objects only.
         public static GameObject Find(string name)
         {
-            string[] parts = name.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries);
-            bool rooted = name.StartsWith("/");
+            string[] parts = name.Split('/');
             foreach (GameObject go in Engine.SceneObjects())
             {
-                if (go.activeInHierarchy && MatchesPath(go, parts, rooted))
+                if (go.activeInHierarchy && MatchesPath(go, parts))
                 {
                     return go;
                 }
@@ -240,12 +183,8 @@ namespace UnityEngine
             return null;
         }
 
-        internal static bool MatchesPath(GameObject go, string[] parts, bool rooted)
+        internal static bool MatchesPath(GameObject go, string[] parts)
         {
-            if (parts.Length == 0)
-            {
-                return false;
-            }
             Transform t = go.m_Transform;
             for (int i = parts.Length - 1; i >= 0; i--)
             {
@@ -255,7 +194,7 @@ namespace UnityEngine
                 }
                 t = t.m_Parent;
             }
-            return !rooted || t == null;
+            return true;
         }
 
         public static GameObject[] FindGameObjectsWithTag(string tag)
@@ -263,7 +202,7 @@ namespace UnityEngine
             List<GameObject> found = new List<GameObject>();
             foreach (GameObject go in Engine.SceneObjects())
             {
-                if (go.m_Tag == tag && go.activeInHierarchy)
+                if (go.tag == tag && go.activeInHierarchy)
                 {
                     found.Add(go);
                 }

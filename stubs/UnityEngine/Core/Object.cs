@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 using System.Threading;
 
 namespace UnityEngine
@@ -17,7 +16,7 @@ namespace UnityEngine
         public string name
         {
             get { return GetName(); }
-            set { SetName(value); }
+            set { m_Name = value; }
         }
 
         internal virtual string GetName()
@@ -25,13 +24,8 @@ namespace UnityEngine
             return m_Name;
         }
 
-        internal virtual void SetName(string value)
-        {
-            m_Name = value;
-        }
-
         // False once destroyed; a destroyed object then compares equal to null, as in Unity.
-        internal virtual bool IsAlive
+        internal bool IsAlive
         {
             get { return !m_Destroyed; }
         }
@@ -54,11 +48,6 @@ namespace UnityEngine
                 return false;
             }
             return CompareBaseObjects(this, o);
-        }
-
-        public override string ToString()
-        {
-            return name + " (" + GetType().FullName + ")";
         }
 
         private static bool CompareBaseObjects(Object lhs, Object rhs)
@@ -97,22 +86,13 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object
         {
-            return (T)Cloner.Instantiate(original, null, false, false, Vector3.zero, Quaternion.identity);
+            Transform t = (original as GameObject).transform;
+            return Instantiate(original, t.position, t.rotation);
         }
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            return (T)Cloner.Instantiate(original, null, false, true, position, rotation);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            return (T)Cloner.Instantiate(original, parent, false, false, Vector3.zero, Quaternion.identity);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent, bool instantiateInWorldSpace) where T : Object
-        {
-            return (T)Cloner.Instantiate(original, parent, instantiateInWorldSpace, false, Vector3.zero, Quaternion.identity);
+            return (T)Cloner.Instantiate(original, position, rotation);
         }
 
         // Takes effect at the end of the frame.
@@ -128,14 +108,9 @@ namespace UnityEngine
 
         public static T FindObjectOfType<T>() where T : Object
         {
-            return (T)FindObjectOfType(typeof(T));
-        }
-
-        public static Object FindObjectOfType(Type type)
-        {
-            foreach (Object o in Engine.FindAll(type, false))
+            foreach (Object o in Engine.FindAll(typeof(T), false))
             {
-                return o;
+                return (T)o;
             }
             return null;
         }
@@ -146,23 +121,15 @@ namespace UnityEngine
     {
     }
 
-    // AddComponent adds the required components first (e.g. a RectTransform for UI).
+    // AddComponent adds the required component first (a RectTransform for UI).
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
     public sealed class RequireComponent : Attribute
     {
         public Type m_Type0;
-        public Type m_Type1;
-        public Type m_Type2;
 
         public RequireComponent(Type requiredComponent)
         {
             m_Type0 = requiredComponent;
-        }
-
-        public RequireComponent(Type requiredComponent, Type requiredComponent2)
-        {
-            m_Type0 = requiredComponent;
-            m_Type1 = requiredComponent2;
         }
     }
 
@@ -180,31 +147,18 @@ namespace UnityEngine
         }
     }
 
-    // Instantiate: copies the whole hierarchy, names the copy "X(Clone)" and points references
-    // inside the copy at the copy. Fields are copied as Unity serializes them: the engine's own
-    // component state, and the scripts' public and [SerializeField] fields (lists, arrays and
-    // [Serializable] classes deep, other objects by reference).
+    // Instantiate: copies a GameObject's whole hierarchy, names the copy "X(Clone)" and points
+    // references inside the copy at the copy. Fields are copied as Unity serializes them: the
+    // engine's own component state, and the scripts' public and [SerializeField] fields (lists,
+    // arrays and [Serializable] classes deep, other objects by reference).
     internal static class Cloner
     {
         private static readonly MethodInfo s_MemberwiseClone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
 
-        internal static Object Instantiate(Object original, Transform parent, bool worldSpace, bool placed, Vector3 position, Quaternion rotation)
+        internal static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
-            if (ReferenceEquals(original, null) || !original.IsAlive)
-            {
-                throw new ArgumentException("The Object you want to instantiate is null.");
-            }
-            GameObject source = original as GameObject;
-            if (ReferenceEquals(source, null) && original is Component)
-            {
-                source = ((Component)original).gameObject;
-            }
-            if (ReferenceEquals(source, null))
-            {
-                throw new ArgumentException("Instantiate: only GameObjects and components can be copied");
-            }
-
-            Dictionary<object, object> map = new Dictionary<object, object>(ReferenceComparer.Instance);
+            GameObject source = (GameObject)original;
+            Dictionary<object, object> map = new Dictionary<object, object>();
             List<Component> pairs = new List<Component>();
             GameObject copy = CopyTree(source, map, pairs);
             copy.name = source.name + "(Clone)";
@@ -213,31 +167,10 @@ namespace UnityEngine
                 CopyFields(pairs[i], pairs[i + 1], map);
             }
 
-            Transform t = copy.transform;
-            if (!ReferenceEquals(parent, null))
-            {
-                t.SetParent(parent, worldSpace);
-                if (!worldSpace)
-                {
-                    t.localPosition = source.transform.localPosition;
-                    t.localRotation = source.transform.localRotation;
-                }
-            }
-            else
-            {
-                t.localPosition = source.transform.position;
-                t.localRotation = source.transform.rotation;
-            }
-            if (placed)
-            {
-                t.position = position;
-                t.rotation = rotation;
-            }
-            if (!Engine.Building)
-            {
-                Engine.WakeTree(copy);
-            }
-            return original is GameObject ? copy : (Object)map[original];
+            copy.transform.position = position;
+            copy.transform.rotation = rotation;
+            Engine.WakeTree(copy);
+            return copy;
         }
 
         private static GameObject CopyTree(GameObject source, Dictionary<object, object> map, List<Component> pairs)
@@ -255,7 +188,7 @@ namespace UnityEngine
             map[source.transform] = copy.transform;
             foreach (Component c in source.m_Components)
             {
-                if (c is Transform || !c.IsAlive)
+                if (c is Transform)
                 {
                     continue;
                 }
@@ -295,13 +228,13 @@ namespace UnityEngine
             }
             if (source is Behaviour)
             {
-                ((Behaviour)copy).m_Enabled = ((Behaviour)source).m_Enabled;
+                ((Behaviour)copy).enabled = ((Behaviour)source).enabled;
             }
         }
 
         private static object CloneValue(object value, Dictionary<object, object> map)
         {
-            if (value == null || value is string || value is Delegate || value.GetType().IsValueType)
+            if (value == null || value is Delegate || value.GetType().IsValueType)
             {
                 return value;
             }
@@ -320,7 +253,7 @@ namespace UnityEngine
                 Array source = (Array)value;
                 Array copy = (Array)source.Clone();
                 map[value] = copy;
-                if (!type.GetElementType().IsValueType && source.Rank == 1)
+                if (!type.GetElementType().IsValueType)
                 {
                     for (int i = 0; i < source.Length; i++)
                     {
@@ -348,23 +281,7 @@ namespace UnityEngine
 
         private static bool IsFramework(Assembly assembly)
         {
-            string name = assembly.GetName().Name;
-            return name == "mscorlib" || name == "netstandard" || name.StartsWith("System") || name.StartsWith("Microsoft") || name.StartsWith("Mono");
-        }
-
-        private sealed class ReferenceComparer : IEqualityComparer<object>
-        {
-            internal static readonly ReferenceComparer Instance = new ReferenceComparer();
-
-            public new bool Equals(object x, object y)
-            {
-                return ReferenceEquals(x, y);
-            }
-
-            public int GetHashCode(object obj)
-            {
-                return RuntimeHelpers.GetHashCode(obj);
-            }
+            return assembly == typeof(object).Assembly;
         }
     }
 }

@@ -51,21 +51,17 @@ namespace UnityEngine.SceneManagement
 
         internal static void RaiseActiveSceneChanged(Scene current, Scene next)
         {
-            Action<Scene, Scene> handlers = activeSceneChanged;
-            if (handlers == null)
+            if (activeSceneChanged == null)
             {
                 return;
             }
-            foreach (Action<Scene, Scene> handler in handlers.GetInvocationList())
+            try
             {
-                try
-                {
-                    handler(current, next);
-                }
-                catch (Exception e)
-                {
-                    Debug.LogException(e);
-                }
+                activeSceneChanged(current, next);
+            }
+            catch (Exception e)
+            {
+                Debug.LogException(e);
             }
         }
     }

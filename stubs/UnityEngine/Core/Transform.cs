@@ -8,30 +8,18 @@ namespace UnityEngine
     {
         internal Transform m_Parent;
         internal readonly List<Transform> m_Children = new List<Transform>();
-        internal Vector3 m_LocalPosition;
         internal Quaternion m_LocalRotation = Quaternion.identity;
-        internal Vector3 m_LocalScale = Vector3.one;
 
         internal Transform()
         {
         }
 
-        public Vector3 localPosition
-        {
-            get { return m_LocalPosition; }
-            set { m_LocalPosition = value; }
-        }
+        public Vector3 localPosition { get; set; }
 
         public Vector3 position
         {
-            get { return m_Parent == null ? m_LocalPosition : m_Parent.position + m_LocalPosition; }
-            set { m_LocalPosition = m_Parent == null ? value : value - m_Parent.position; }
-        }
-
-        public Quaternion localRotation
-        {
-            get { return m_LocalRotation; }
-            set { m_LocalRotation = value; }
+            get { return m_Parent == null ? localPosition : m_Parent.position + localPosition; }
+            set { localPosition = m_Parent == null ? value : value - m_Parent.position; }
         }
 
         public Quaternion rotation
@@ -43,14 +31,9 @@ namespace UnityEngine
         public Vector3 eulerAngles
         {
             get { return rotation.eulerAngles; }
-            set { rotation = Quaternion.Euler(value); }
         }
 
-        public Vector3 localScale
-        {
-            get { return m_LocalScale; }
-            set { m_LocalScale = value; }
-        }
+        public Vector3 localScale { get; set; } = Vector3.one;
 
         // Setting it keeps the world position (as SetParent(p) does).
         public Transform parent
@@ -79,22 +62,9 @@ namespace UnityEngine
 
         public void SetParent(Transform p, bool worldPositionStays)
         {
-            for (Transform t = p; !ReferenceEquals(t, null); t = t.m_Parent)
-            {
-                if (ReferenceEquals(t, this))
-                {
-                    Debug.LogError("SetParent: a transform can't be its own parent or ancestor");
-                    return;
-                }
-            }
             bool was = m_GameObject.activeInHierarchy;
             Vector3 world = position;
             Quaternion worldRotation = rotation;
-            if (!ReferenceEquals(m_Parent, null))
-            {
-                m_GameObject.m_SceneHandle = m_GameObject.SceneHandle;
-                m_Parent.m_Children.Remove(this);
-            }
             m_Parent = p;
             if (!ReferenceEquals(p, null))
             {
@@ -114,10 +84,6 @@ namespace UnityEngine
             Transform t = this;
             foreach (string part in n.Split('/'))
             {
-                if (part.Length == 0)
-                {
-                    continue;
-                }
                 Transform next = null;
                 foreach (Transform child in t.m_Children)
                 {
@@ -138,44 +104,34 @@ namespace UnityEngine
 
         internal virtual void CopyLocal(Transform source)
         {
-            m_LocalPosition = source.m_LocalPosition;
+            localPosition = source.localPosition;
             m_LocalRotation = source.m_LocalRotation;
-            m_LocalScale = source.m_LocalScale;
+            localScale = source.localScale;
         }
 
         public override string Describe()
         {
-            return "position=" + position + " localScale=" + m_LocalScale;
+            return "position=" + position + " localScale=" + localScale;
         }
     }
 
     public sealed class RectTransform : Transform
     {
-        private Vector2 m_SizeDelta = new Vector2(100f, 100f);
-
         internal RectTransform()
         {
         }
 
-        public Vector2 sizeDelta
-        {
-            get { return m_SizeDelta; }
-            set { m_SizeDelta = value; }
-        }
+        public Vector2 sizeDelta { get; set; } = new Vector2(100f, 100f);
 
         internal override void CopyLocal(Transform source)
         {
             base.CopyLocal(source);
-            RectTransform rect = source as RectTransform;
-            if (!ReferenceEquals(rect, null))
-            {
-                m_SizeDelta = rect.m_SizeDelta;
-            }
+            sizeDelta = ((RectTransform)source).sizeDelta;
         }
 
         public override string Describe()
         {
-            return base.Describe() + " sizeDelta=" + m_SizeDelta;
+            return base.Describe() + " sizeDelta=" + sizeDelta;
         }
     }
 }
