@@ -3,16 +3,10 @@ namespace UnityEngine
 {
     public sealed class Camera : Behaviour
     {
-        private float m_OrthographicSize = 5f;
-
-        public bool orthographic { get; set; } = true;
+        public bool orthographic { get; set; }
 
         // Half the screen height in world units.
-        public float orthographicSize
-        {
-            get { return m_OrthographicSize; }
-            set { m_OrthographicSize = value; }
-        }
+        public float orthographicSize { get; set; } = 5f;
 
         // The enabled camera tagged MainCamera on an active object.
         public static Camera main
@@ -36,7 +30,7 @@ namespace UnityEngine
 
         private float UnitsPerPixel
         {
-            get { return 2f * m_OrthographicSize / Screen.height; }
+            get { return 2f * orthographicSize / Screen.height; }
         }
 
         // Screen pixels (origin bottom left) to the plane `z` units in front of the camera.
@@ -62,7 +56,7 @@ namespace UnityEngine
 
         public override string Describe()
         {
-            return base.Describe() + " orthographicSize=" + Mathf.Format(m_OrthographicSize) + " position=" + transform.position;
+            return base.Describe() + " orthographicSize=" + Mathf.Format(orthographicSize) + " position=" + transform.position;
         }
     }
 }

@@ -16,7 +16,6 @@ namespace UnityEngine
         }
 
         public static Vector2 zero { get { return new Vector2(0f, 0f); } }
-        public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0f); }
         public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
 
         public override string ToString()
@@ -38,32 +37,13 @@ namespace UnityEngine
             this.z = z;
         }
 
-        public Vector3(float x, float y)
-        {
-            this.x = x;
-            this.y = y;
-            z = 0f;
-        }
-
         public static Vector3 zero { get { return new Vector3(0f, 0f, 0f); } }
         public static Vector3 one { get { return new Vector3(1f, 1f, 1f); } }
         public static Vector3 forward { get { return new Vector3(0f, 0f, 1f); } }
 
-        public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
-
-        public Vector3 normalized
-        {
-            get
-            {
-                float m = magnitude;
-                return m > 1e-5f ? this / m : zero;
-            }
-        }
-
         public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
         public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
         public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
-        public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
 
         public override string ToString()
         {
@@ -97,8 +77,9 @@ namespace UnityEngine
         private bool IsIdentity { get { return x == 0f && y == 0f && z == 0f && w == 1f; } }
 
         // Unity's order: z, then x, then y.
-        public static Quaternion Euler(float x, float y, float z)
+        public static Quaternion Euler(Vector3 euler)
         {
+            float x = euler.x, y = euler.y, z = euler.z;
             double hx = x * Math.PI / 360.0, hy = y * Math.PI / 360.0, hz = z * Math.PI / 360.0;
             double cx = Math.Cos(hx), sx = Math.Sin(hx), cy = Math.Cos(hy), sy = Math.Sin(hy), cz = Math.Cos(hz), sz = Math.Sin(hz);
             Quaternion q = new Quaternion(
@@ -111,11 +92,6 @@ namespace UnityEngine
             return q;
         }
 
-        public static Quaternion Euler(Vector3 euler)
-        {
-            return Euler(euler.x, euler.y, euler.z);
-        }
-
         public Vector3 eulerAngles
         {
             get
@@ -125,10 +101,6 @@ namespace UnityEngine
                     return m_Euler;
                 }
                 double n = Math.Sqrt(x * x + y * y + z * z + w * w);
-                if (n < 1e-9)
-                {
-                    return Vector3.zero;
-                }
                 double qx = x / n, qy = y / n, qz = z / n, qw = w / n;
                 double sinX = Math.Max(-1.0, Math.Min(1.0, 2.0 * (qw * qx - qy * qz)));
                 double ex = Math.Asin(sinX), ey, ez;
@@ -145,10 +117,6 @@ namespace UnityEngine
                 const double deg = 180.0 / Math.PI;
                 return new Vector3(Repeat360((float)(ex * deg)), Repeat360((float)(ey * deg)), Repeat360((float)(ez * deg)));
             }
-            set
-            {
-                this = Euler(value);
-            }
         }
 
         public static Quaternion Inverse(Quaternion q)
@@ -158,10 +126,6 @@ namespace UnityEngine
                 return q;
             }
             float n = q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w;
-            if (n < 1e-12f)
-            {
-                return identity;
-            }
             return new Quaternion(-q.x / n, -q.y / n, -q.z / n, q.w / n);
         }
 
@@ -186,11 +150,6 @@ namespace UnityEngine
         {
             float r = angle % 360f;
             return r < 0f ? r + 360f : r;
-        }
-
-        public override string ToString()
-        {
-            return "(" + Mathf.Format(x) + ", " + Mathf.Format(y) + ", " + Mathf.Format(z) + ", " + Mathf.Format(w) + ")";
         }
     }
 
@@ -235,11 +194,6 @@ namespace UnityEngine
             this.width = width;
             this.height = height;
         }
-
-        public override string ToString()
-        {
-            return string.Format(CultureInfo.InvariantCulture, "(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", x, y, width, height);
-        }
     }
 
     public static class Mathf
@@ -271,18 +225,12 @@ namespace UnityEngine
 
     public static class Random
     {
-        private static System.Random s_Random = new System.Random();
-
-        // Unity's seeding, for repeatable test runs.
-        public static void InitState(int seed)
-        {
-            s_Random = new System.Random(seed);
-        }
+        private static readonly System.Random s_Random = new System.Random();
 
         // max is excluded; an empty range gives min.
         public static int Range(int min, int max)
         {
-            return max <= min ? min : s_Random.Next(min, max);
+            return s_Random.Next(min, max);
         }
 
         // Both ends included.

@@ -6,36 +6,19 @@ namespace UnityEngine
 {
     public struct Ray
     {
-        private Vector3 m_Origin;
-        private Vector3 m_Direction;
-
         public Ray(Vector3 origin, Vector3 direction)
         {
-            m_Origin = origin;
-            m_Direction = direction.normalized;
+            this.origin = origin;
+            this.direction = direction;
         }
 
-        public Vector3 origin
-        {
-            get { return m_Origin; }
-        }
-
-        public Vector3 direction
-        {
-            get { return m_Direction; }
-        }
-
-        public Vector3 GetPoint(float distance)
-        {
-            return m_Origin + m_Direction * distance;
-        }
+        public Vector3 origin { get; }
+        public Vector3 direction { get; }
     }
 
     public struct RaycastHit
     {
         public Collider collider { get; internal set; }
-        public Vector3 point { get; internal set; }
-        public float distance { get; internal set; }
     }
 
     public struct ContactPoint
@@ -61,18 +44,8 @@ namespace UnityEngine
         }
     }
 
-    public class Collider : Component
+    public abstract class Collider : Component
     {
-        private bool m_Enabled = true;
-
-        public bool enabled
-        {
-            get { return m_Enabled; }
-            set { m_Enabled = value; }
-        }
-
-        public bool isTrigger { get; set; }
-
         // The Rigidbody on this object or the nearest parent.
         public Rigidbody attachedRigidbody
         {
@@ -90,101 +63,61 @@ namespace UnityEngine
             }
         }
 
-        internal virtual void GetBox(out Vector3 min, out Vector3 max)
-        {
-            min = max = transform.position;
-        }
-
-        public override string Describe()
-        {
-            return "enabled=" + m_Enabled + (isTrigger ? " isTrigger=True" : "");
-        }
+        internal abstract void GetBox(out Vector3 min, out Vector3 max);
     }
 
-    // The box is centred on the object's world position (+ center); size is in world units.
+    // The box is centred on the object's world position; size is in world units.
     public class BoxCollider : Collider
     {
-        private Vector3 m_Center = Vector3.zero;
-        private Vector3 m_Size = Vector3.one;
-
-        public Vector3 center
-        {
-            get { return m_Center; }
-            set { m_Center = value; }
-        }
-
-        public Vector3 size
-        {
-            get { return m_Size; }
-            set { m_Size = value; }
-        }
+        public Vector3 size { get; set; } = Vector3.one;
 
         internal override void GetBox(out Vector3 min, out Vector3 max)
         {
-            Vector3 c = transform.position + m_Center;
-            Vector3 half = m_Size * 0.5f;
+            Vector3 c = transform.position;
+            Vector3 half = size * 0.5f;
             min = c - half;
             max = c + half;
         }
 
         public override string Describe()
         {
-            return base.Describe() + " center=" + m_Center + " size=" + m_Size;
+            return "size=" + size;
         }
     }
 
     // State only: nothing moves it.
     public class Rigidbody : Component
     {
-        private bool m_UseGravity = true;
-
         public bool isKinematic { get; set; }
-
-        public bool useGravity
-        {
-            get { return m_UseGravity; }
-            set { m_UseGravity = value; }
-        }
+        public bool useGravity { get; set; }
 
         public override string Describe()
         {
-            return "isKinematic=" + isKinematic + " useGravity=" + m_UseGravity;
+            return "isKinematic=" + isKinematic + " useGravity=" + useGravity;
         }
     }
 
     public static class Physics
     {
-        public const int IgnoreRaycastLayer = 1 << 2;
-        public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
-
         private static readonly bool[,] s_Ignore = new bool[32, 32];
         private static HashSet<long> s_Touching = new HashSet<long>();
 
-        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore)
         {
             s_Ignore[layer1, layer2] = ignore;
             s_Ignore[layer2, layer1] = ignore;
         }
 
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo)
-        {
-            return Raycast(ray, out hitInfo, float.PositiveInfinity, DefaultRaycastLayers);
-        }
-
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
-        {
-            return Raycast(ray, out hitInfo, maxDistance, DefaultRaycastLayers);
-        }
-
-        // The nearest box the ray enters (a ray starting inside a box does not hit it).
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
+        // The nearest box the ray enters (a ray starting inside a box does not hit it), skipping
+        // layer 2 (Ignore Raycast).
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity)
         {
             hitInfo = new RaycastHit();
             float best = maxDistance;
             bool hit = false;
             foreach (Collider c in Colliders())
             {
-                if ((layerMask & (1 << c.gameObject.layer)) == 0)
+                if (c.gameObject.layer == 2)
                 {
                     continue;
                 }
@@ -195,7 +128,7 @@ namespace UnityEngine
                 {
                     best = distance;
                     hit = true;
-                    hitInfo = new RaycastHit { collider = c, distance = distance, point = ray.GetPoint(distance) };
+                    hitInfo = new RaycastHit { collider = c };
                 }
             }
             return hit;
@@ -231,7 +164,7 @@ namespace UnityEngine
             return true;
         }
 
-        // Enabled colliders on active objects of the loaded scenes.
+        // Colliders on active objects of the loaded scenes.
         internal static List<Collider> Colliders()
         {
             List<Collider> found = new List<Collider>();
@@ -242,7 +175,7 @@ namespace UnityEngine
                     foreach (Component c in go.m_Components)
                     {
                         Collider collider = c as Collider;
-                        if (!ReferenceEquals(collider, null) && collider.enabled && collider.IsAlive)
+                        if (!ReferenceEquals(collider, null))
                         {
                             found.Add(collider);
                         }
@@ -258,7 +191,7 @@ namespace UnityEngine
         // centres of the overlaps).
         internal static void Step()
         {
-            List<Collider> colliders = Colliders().FindAll(c => !c.isTrigger);
+            List<Collider> colliders = Colliders();
             HashSet<long> touching = new HashSet<long>();
             Dictionary<long, List<ContactPoint>> enter = new Dictionary<long, List<ContactPoint>>();
             List<long> order = new List<long>();
@@ -322,12 +255,9 @@ namespace UnityEngine
                 contacts[i] = otherSide ? new ContactPoint { point = p.point, thisCollider = p.otherCollider, otherCollider = p.thisCollider } : p;
             }
             Collider self = contacts[0].thisCollider;
-            if (self.IsAlive)
-            {
-                Rigidbody body = self.attachedRigidbody;
-                Collision collision = new Collision { collider = contacts[0].otherCollider, contacts = contacts };
-                Engine.SendToObject(body != null ? body.gameObject : self.gameObject, "OnCollisionEnter", collision);
-            }
+            Rigidbody body = self.attachedRigidbody;
+            Collision collision = new Collision { collider = contacts[0].otherCollider, contacts = contacts };
+            Engine.SendToObject(body != null ? body.gameObject : self.gameObject, "OnCollisionEnter", collision);
         }
     }
 }
