@@ -16,7 +16,7 @@ namespace UnityEngine
 
         public static string Quote(string s)
         {
-            return s == null ? "null" : "\"" + s.Replace("\n", "\\n") + "\"";
+            return "\"" + s.Replace("\n", "\\n") + "\"";
         }
 
         public static string Num(float f)
@@ -31,7 +31,7 @@ namespace UnityEngine
                 return "none";
             }
             Sprite sprite = o as Sprite;
-            if (sprite != null && string.IsNullOrEmpty(sprite.name) && sprite.texture != null)
+            if (sprite != null && string.IsNullOrEmpty(sprite.name))
             {
                 return Quote(sprite.texture.name);
             }

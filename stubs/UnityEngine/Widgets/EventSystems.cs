@@ -9,97 +9,43 @@ namespace UnityEngine
 
 namespace UnityEngine.EventSystems
 {
-    public interface IEventSystemHandler
-    {
-    }
-
-    public interface IPointerEnterHandler : IEventSystemHandler
+    public interface IPointerEnterHandler
     {
         void OnPointerEnter(PointerEventData eventData);
     }
 
-    public interface IPointerExitHandler : IEventSystemHandler
+    public interface IPointerExitHandler
     {
         void OnPointerExit(PointerEventData eventData);
     }
 
-    public interface IPointerClickHandler : IEventSystemHandler
+    public interface IPointerClickHandler
     {
         void OnPointerClick(PointerEventData eventData);
     }
 
-    public interface IPointerDownHandler : IEventSystemHandler
+    public interface IPointerDownHandler
     {
         void OnPointerDown(PointerEventData eventData);
     }
 
-    public interface IPointerUpHandler : IEventSystemHandler
+    public interface IPointerUpHandler
     {
         void OnPointerUp(PointerEventData eventData);
     }
 
-    public abstract class UIBehaviour : MonoBehaviour
+    public class PointerEventData
     {
-        public virtual bool IsActive()
-        {
-            return isActiveAndEnabled;
-        }
-    }
-
-    public class BaseEventData
-    {
-        private readonly EventSystem m_EventSystem;
-
-        public BaseEventData(EventSystem eventSystem)
-        {
-            m_EventSystem = eventSystem;
-        }
-    }
-
-    public class PointerEventData : BaseEventData
-    {
-        public enum InputButton
-        {
-            Left = 0,
-            Right = 1,
-            Middle = 2
-        }
-
-        public PointerEventData(EventSystem eventSystem) : base(eventSystem)
+        public PointerEventData(EventSystem eventSystem)
         {
         }
 
         public Vector2 position { get; set; }
-        public InputButton button { get; set; }
     }
 
-    public class EventSystem : UIBehaviour
+    // No scene here has one: the typed commands stand in for it.
+    public class EventSystem : MonoBehaviour
     {
-        private static EventSystem s_Current;
-
-        // The scene's EventSystem; when the last one has gone, the next active one found.
-        public static EventSystem current
-        {
-            get
-            {
-                if (s_Current == null)
-                {
-                    s_Current = FindObjectOfType<EventSystem>();
-                }
-                return s_Current;
-            }
-            set
-            {
-                s_Current = value;
-            }
-        }
-
-        private void Awake()
-        {
-            if (s_Current == null)
-            {
-                s_Current = this;
-            }
-        }
+        public static EventSystem current { get; }
     }
 }

@@ -15,23 +15,10 @@ namespace UnityEngine.Events
 
         protected void AddCall(Delegate call)
         {
-            if (call != null)
-            {
-                m_Calls.Add(call);
-            }
+            m_Calls.Add(call);
         }
 
-        protected void RemoveCall(Delegate call)
-        {
-            m_Calls.RemoveAll(c => c.Equals(call));
-        }
-
-        public void RemoveAllListeners()
-        {
-            m_Calls.Clear();
-        }
-
-        // Invoke walks a copy, so listeners added or removed while it runs count from the next call.
+        // Invoke walks a copy, so listeners added while it runs count from the next call.
         protected Delegate[] Calls()
         {
             return m_Calls.ToArray();
@@ -51,11 +38,6 @@ namespace UnityEngine.Events
             AddCall(call);
         }
 
-        public void RemoveListener(UnityAction call)
-        {
-            RemoveCall(call);
-        }
-
         public void Invoke()
         {
             foreach (Delegate call in Calls())
@@ -71,11 +53,6 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction<T0> call)
         {
             AddCall(call);
-        }
-
-        public void RemoveListener(UnityAction<T0> call)
-        {
-            RemoveCall(call);
         }
 
         public void Invoke(T0 arg0)

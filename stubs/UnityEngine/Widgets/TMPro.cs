@@ -12,14 +12,7 @@ namespace UnityEngine
     {
         public static T CreateInstance<T>() where T : ScriptableObject
         {
-            return (T)CreateInstance(typeof(T));
-        }
-
-        public static ScriptableObject CreateInstance(Type type)
-        {
-            ScriptableObject asset = (ScriptableObject)Activator.CreateInstance(type, true);
-            asset.name = "";
-            return asset;
+            return (T)Activator.CreateInstance(typeof(T), true);
         }
     }
 }
@@ -30,10 +23,9 @@ namespace TMPro
     {
     }
 
-    public abstract class TMP_Text : MaskableGraphic
+    public abstract class TMP_Text : Graphic
     {
         [SerializeField] private string m_text = "";
-        [SerializeField] private TMP_FontAsset m_fontAsset;
 
         public virtual string text
         {
@@ -41,18 +33,14 @@ namespace TMPro
             set { m_text = value ?? ""; }
         }
 
-        public TMP_FontAsset font
-        {
-            get { return m_fontAsset; }
-            set { m_fontAsset = value; }
-        }
+        public TMP_FontAsset font { get; set; }
 
         public override string Describe()
         {
             string s = Describing.Join(base.Describe(), "text=" + Describing.Quote(m_text));
-            if (m_fontAsset != null)
+            if (font != null)
             {
-                s += " font=" + Describing.Name(m_fontAsset);
+                s += " font=" + Describing.Name(font);
             }
             return s;
         }
@@ -67,40 +55,19 @@ namespace TMPro
         [Serializable]
         public class OptionData
         {
-            [SerializeField] private string m_Text;
-            [SerializeField] private Sprite m_Image;
-
-            public OptionData()
-            {
-            }
-
             public OptionData(string text)
             {
-                m_Text = text;
-            }
-
-            public OptionData(Sprite image)
-            {
-                m_Image = image;
+                this.text = text;
             }
 
             public OptionData(string text, Sprite image)
             {
-                m_Text = text;
-                m_Image = image;
+                this.text = text;
+                this.image = image;
             }
 
-            public string text
-            {
-                get { return m_Text; }
-                set { m_Text = value; }
-            }
-
-            public Sprite image
-            {
-                get { return m_Image; }
-                set { m_Image = value; }
-            }
+            public string text { get; set; }
+            public Sprite image { get; set; }
         }
 
         [Serializable]
@@ -108,24 +75,12 @@ namespace TMPro
         {
         }
 
-        [SerializeField] private TMP_Text m_CaptionText;
-        [SerializeField] private Image m_CaptionImage;
         [SerializeField] private int m_Value;
         [SerializeField] private List<OptionData> m_Options = new List<OptionData>();
-        [SerializeField] private DropdownEvent m_OnValueChanged = new DropdownEvent();
 
         // The caption shows the chosen option; in Unity these point at child objects of the dropdown.
-        public TMP_Text captionText
-        {
-            get { return m_CaptionText; }
-            set { m_CaptionText = value; RefreshShownValue(); }
-        }
-
-        public Image captionImage
-        {
-            get { return m_CaptionImage; }
-            set { m_CaptionImage = value; RefreshShownValue(); }
-        }
+        public TMP_Text captionText { get; set; }
+        public Image captionImage { get; set; }
 
         // The text of the list's item template (the list itself is never shown here).
         public TMP_Text itemText { get; set; }
@@ -133,25 +88,16 @@ namespace TMPro
         public List<OptionData> options
         {
             get { return m_Options; }
-            set { m_Options = value ?? new List<OptionData>(); RefreshShownValue(); }
         }
 
-        public DropdownEvent onValueChanged
-        {
-            get { return m_OnValueChanged; }
-            set { m_OnValueChanged = value; }
-        }
+        public DropdownEvent onValueChanged { get; set; } = new DropdownEvent();
 
-        // Clamped to the options; ignored while there are none; reported only when it changes.
+        // Clamped to the options; reported only when it changes.
         public int value
         {
             get { return m_Value; }
             set
             {
-                if (m_Options.Count == 0)
-                {
-                    return;
-                }
                 int newValue = Math.Max(0, Math.Min(value, m_Options.Count - 1));
                 if (newValue == m_Value)
                 {
@@ -159,7 +105,7 @@ namespace TMPro
                 }
                 m_Value = newValue;
                 RefreshShownValue();
-                m_OnValueChanged.Invoke(m_Value);
+                onValueChanged.Invoke(m_Value);
             }
         }
 
@@ -171,11 +117,7 @@ namespace TMPro
 
         public void AddOptions(List<string> options)
         {
-            foreach (string text in options)
-            {
-                m_Options.Add(new OptionData(text));
-            }
-            RefreshShownValue();
+            AddOptions(options.ConvertAll(text => new OptionData(text)));
         }
 
         // Empties the list and sets the value back to 0 without reporting it.
@@ -188,25 +130,10 @@ namespace TMPro
 
         public void RefreshShownValue()
         {
-            OptionData data = null;
-            if (m_Options.Count > 0 && m_Value >= 0)
-            {
-                data = m_Options[Math.Min(m_Value, m_Options.Count - 1)];
-            }
-            if (m_CaptionText != null)
-            {
-                m_CaptionText.text = data != null && data.text != null ? data.text : "";
-            }
-            if (m_CaptionImage != null)
-            {
-                m_CaptionImage.sprite = data != null ? data.image : null;
-                m_CaptionImage.enabled = m_CaptionImage.sprite != null;
-            }
-        }
-
-        private void Start()
-        {
-            RefreshShownValue();
+            OptionData data = m_Options.Count > 0 ? m_Options[m_Value] : null;
+            captionText.text = data != null ? data.text : "";
+            captionImage.sprite = data != null ? data.image : null;
+            captionImage.enabled = captionImage.sprite != null;
         }
 
         public override string Describe()
@@ -216,8 +143,7 @@ namespace TMPro
             {
                 texts.Add(option.text);
             }
-            string caption = m_CaptionText != null ? Describing.Quote(m_CaptionText.text) : "none";
-            return Describing.Join(base.Describe(), "value=" + m_Value + " caption=" + caption
+            return Describing.Join(base.Describe(), "value=" + m_Value + " caption=" + Describing.Quote(captionText.text)
                 + " options=[" + string.Join(", ", texts) + "]");
         }
     }

@@ -15,22 +15,9 @@ namespace UnityEngine
 namespace UnityEngine.UI
 {
     [RequireComponent(typeof(RectTransform))]
-    public abstract class Graphic : UIBehaviour
+    public abstract class Graphic : MonoBehaviour
     {
-        [SerializeField] private Color m_Color = Color.white;
-        [SerializeField] private bool m_RaycastTarget = true;
-
-        public virtual Color color
-        {
-            get { return m_Color; }
-            set { m_Color = value; }
-        }
-
-        public virtual bool raycastTarget
-        {
-            get { return m_RaycastTarget; }
-            set { m_RaycastTarget = value; }
-        }
+        public virtual Color color { get; set; } = Color.white;
 
         public override string Describe()
         {
@@ -38,46 +25,11 @@ namespace UnityEngine.UI
         }
     }
 
-    public abstract class MaskableGraphic : Graphic
+    public class Image : Graphic
     {
-    }
-
-    public class Image : MaskableGraphic
-    {
-        public enum Type
-        {
-            Simple,
-            Sliced,
-            Tiled,
-            Filled
-        }
-
-        public enum FillMethod
-        {
-            Horizontal,
-            Vertical,
-            Radial90,
-            Radial180,
-            Radial360
-        }
-
-        [SerializeField] private Sprite m_Sprite;
-        [SerializeField] private Type m_Type = Type.Simple;
         [SerializeField] private float m_FillAmount = 1f;
 
-        public Sprite sprite
-        {
-            get { return m_Sprite; }
-            set { m_Sprite = value; }
-        }
-
-        public Type type
-        {
-            get { return m_Type; }
-            set { m_Type = value; }
-        }
-
-        public FillMethod fillMethod { get; set; } = FillMethod.Radial360;
+        public Sprite sprite { get; set; }
 
         public float fillAmount
         {
@@ -87,8 +39,8 @@ namespace UnityEngine.UI
 
         public override string Describe()
         {
-            string s = Describing.Join(base.Describe(), "sprite=" + Describing.Name(m_Sprite));
-            if (m_Type == Type.Filled || m_FillAmount != 1f)
+            string s = Describing.Join(base.Describe(), "sprite=" + Describing.Name(sprite));
+            if (m_FillAmount != 1f)
             {
                 s += " fillAmount=" + Describing.Num(m_FillAmount);
             }
@@ -97,11 +49,11 @@ namespace UnityEngine.UI
     }
 
     // Clips its children's graphics in Unity; here only a marker.
-    public class Mask : UIBehaviour
+    public class Mask : MonoBehaviour
     {
     }
 
-    public class Text : MaskableGraphic
+    public class Text : Graphic
     {
         [SerializeField] private string m_Text = "";
 
@@ -117,24 +69,12 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Selectable : UIBehaviour
+    public class Selectable : MonoBehaviour
     {
-        [SerializeField] private bool m_Interactable = true;
-
-        public bool interactable
-        {
-            get { return m_Interactable; }
-            set { m_Interactable = value; }
-        }
-
+        // Nothing here makes a widget non-interactable.
         public virtual bool IsInteractable()
         {
-            return m_Interactable;
-        }
-
-        public override string Describe()
-        {
-            return Describing.Join(base.Describe(), "interactable=" + m_Interactable);
+            return true;
         }
     }
 
@@ -145,35 +85,16 @@ namespace UnityEngine.UI
         {
         }
 
-        [SerializeField] private ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
-
-        public ButtonClickedEvent onClick
-        {
-            get { return m_OnClick; }
-            set { m_OnClick = value; }
-        }
+        public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
 
         public virtual void OnPointerClick(PointerEventData eventData)
         {
-            if (eventData.button != PointerEventData.InputButton.Left)
-            {
-                return;
-            }
-            Press();
-        }
-
-        private void Press()
-        {
-            if (!IsActive() || !IsInteractable())
-            {
-                return;
-            }
-            m_OnClick.Invoke();
+            onClick.Invoke();
         }
 
         public override string Describe()
         {
-            return Describing.Join(base.Describe(), "onClick=" + m_OnClick.ListenerCount + " listener(s)");
+            return Describing.Join(base.Describe(), "onClick=" + onClick.ListenerCount + " listener(s)");
         }
     }
 
@@ -188,7 +109,6 @@ namespace UnityEngine.UI
         [SerializeField] private float m_MaxValue = 1f;
         [SerializeField] private bool m_WholeNumbers = false;
         [SerializeField] private float m_Value = 0f;
-        [SerializeField] private SliderEvent m_OnValueChanged = new SliderEvent();
 
         // Changing the range or wholeNumbers clamps the value again (and reports it if it moved).
         public float minValue
@@ -196,11 +116,8 @@ namespace UnityEngine.UI
             get { return m_MinValue; }
             set
             {
-                if (m_MinValue != value)
-                {
-                    m_MinValue = value;
-                    Set(m_Value);
-                }
+                m_MinValue = value;
+                Set(m_Value);
             }
         }
 
@@ -209,11 +126,8 @@ namespace UnityEngine.UI
             get { return m_MaxValue; }
             set
             {
-                if (m_MaxValue != value)
-                {
-                    m_MaxValue = value;
-                    Set(m_Value);
-                }
+                m_MaxValue = value;
+                Set(m_Value);
             }
         }
 
@@ -222,27 +136,20 @@ namespace UnityEngine.UI
             get { return m_WholeNumbers; }
             set
             {
-                if (m_WholeNumbers != value)
-                {
-                    m_WholeNumbers = value;
-                    Set(m_Value);
-                }
+                m_WholeNumbers = value;
+                Set(m_Value);
             }
         }
 
         public virtual float value
         {
-            get { return m_WholeNumbers ? Mathf.Round(m_Value) : m_Value; }
+            get { return m_Value; }
             set { Set(value); }
         }
 
-        public SliderEvent onValueChanged
-        {
-            get { return m_OnValueChanged; }
-            set { m_OnValueChanged = value; }
-        }
+        public SliderEvent onValueChanged { get; set; } = new SliderEvent();
 
-        protected virtual void Set(float input, bool sendCallback = true)
+        protected virtual void Set(float input)
         {
             float newValue = Mathf.Clamp(input, m_MinValue, m_MaxValue);
             if (m_WholeNumbers)
@@ -254,15 +161,12 @@ namespace UnityEngine.UI
                 return;
             }
             m_Value = newValue;
-            if (sendCallback)
-            {
-                m_OnValueChanged.Invoke(newValue);
-            }
+            onValueChanged.Invoke(newValue);
         }
 
         public override string Describe()
         {
-            return Describing.Join(base.Describe(), "value=" + Describing.Num(value) + " min=" + Describing.Num(m_MinValue)
+            return Describing.Join(base.Describe(), "value=" + Describing.Num(m_Value) + " min=" + Describing.Num(m_MinValue)
                 + " max=" + Describing.Num(m_MaxValue) + " wholeNumbers=" + m_WholeNumbers);
         }
     }
@@ -274,37 +178,16 @@ namespace UnityEngine.UI
         {
         }
 
-        [Serializable]
-        public class OnChangeEvent : UnityEvent<string>
-        {
-        }
-
         [SerializeField] private string m_Text = "";
-        [SerializeField] private OnChangeEvent m_OnValueChanged = new OnChangeEvent();
 
-        // Setting the text reports a change through onValueChanged; onEndEdit comes only from typing.
+        // onEndEdit comes only from typing.
         public string text
         {
             get { return m_Text; }
-            set
-            {
-                string newText = value ?? "";
-                if (m_Text == newText)
-                {
-                    return;
-                }
-                m_Text = newText;
-                m_OnValueChanged.Invoke(m_Text);
-            }
+            set { m_Text = value ?? ""; }
         }
 
         public SubmitEvent onEndEdit { get; set; } = new SubmitEvent();
-
-        public OnChangeEvent onValueChanged
-        {
-            get { return m_OnValueChanged; }
-            set { m_OnValueChanged = value; }
-        }
 
         // Focus only matters for a real keyboard; typed commands set the text directly.
         public void ActivateInputField()
