@@ -286,7 +286,7 @@ namespace UnityEngine
                     handled = true;
                     try
                     {
-                        call(handler, new PointerEventData(EventSystem.current));
+                        call(handler, new PointerEventData());
                     }
                     catch (Exception e)
                     {

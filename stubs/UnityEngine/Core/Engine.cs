@@ -533,7 +533,6 @@ namespace UnityEngine
                 SendToObject(over, "OnMouseEnter");
             }
         }
-
     }
 
     // Runs `await` continuations posted to the main thread in the frame loop.

@@ -47,11 +47,6 @@ namespace UnityEngine
             return Engine.MakePrefab(go);
         }
 
-        public static void AtEndOfFrame(Action action)
-        {
-            Engine.AtEndOfFrame(action);
-        }
-
         // Loads scene 0 without running frames.
         public static void Boot()
         {

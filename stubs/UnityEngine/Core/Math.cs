@@ -51,16 +51,13 @@ namespace UnityEngine
         }
     }
 
-    // Rotations keep x, y, z, w; a rotation made from Euler angles also keeps those angles, so
-    // eulerAngles reads back exactly what was set.
+    // Rotations keep x, y, z, w; eulerAngles reads the angles back from them.
     public struct Quaternion
     {
         public float x;
         public float y;
         public float z;
         public float w;
-        private Vector3 m_Euler;
-        private bool m_HasEuler;
 
         public Quaternion(float x, float y, float z, float w)
         {
@@ -68,38 +65,14 @@ namespace UnityEngine
             this.y = y;
             this.z = z;
             this.w = w;
-            m_Euler = Vector3.zero;
-            m_HasEuler = false;
         }
 
         public static Quaternion identity { get { return new Quaternion(0f, 0f, 0f, 1f); } }
-
-        private bool IsIdentity { get { return x == 0f && y == 0f && z == 0f && w == 1f; } }
-
-        // Unity's order: z, then x, then y.
-        public static Quaternion Euler(Vector3 euler)
-        {
-            float x = euler.x, y = euler.y, z = euler.z;
-            double hx = x * Math.PI / 360.0, hy = y * Math.PI / 360.0, hz = z * Math.PI / 360.0;
-            double cx = Math.Cos(hx), sx = Math.Sin(hx), cy = Math.Cos(hy), sy = Math.Sin(hy), cz = Math.Cos(hz), sz = Math.Sin(hz);
-            Quaternion q = new Quaternion(
-                (float)(cy * sx * cz + sy * cx * sz),
-                (float)(sy * cx * cz - cy * sx * sz),
-                (float)(cy * cx * sz - sy * sx * cz),
-                (float)(cy * cx * cz + sy * sx * sz));
-            q.m_Euler = new Vector3(Repeat360(x), Repeat360(y), Repeat360(z));
-            q.m_HasEuler = true;
-            return q;
-        }
 
         public Vector3 eulerAngles
         {
             get
             {
-                if (m_HasEuler)
-                {
-                    return m_Euler;
-                }
                 double n = Math.Sqrt(x * x + y * y + z * z + w * w);
                 double qx = x / n, qy = y / n, qz = z / n, qw = w / n;
                 double sinX = Math.Max(-1.0, Math.Min(1.0, 2.0 * (qw * qx - qy * qz)));
@@ -117,33 +90,6 @@ namespace UnityEngine
                 const double deg = 180.0 / Math.PI;
                 return new Vector3(Repeat360((float)(ex * deg)), Repeat360((float)(ey * deg)), Repeat360((float)(ez * deg)));
             }
-        }
-
-        public static Quaternion Inverse(Quaternion q)
-        {
-            if (q.IsIdentity)
-            {
-                return q;
-            }
-            float n = q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w;
-            return new Quaternion(-q.x / n, -q.y / n, -q.z / n, q.w / n);
-        }
-
-        public static Quaternion operator *(Quaternion a, Quaternion b)
-        {
-            if (a.IsIdentity)
-            {
-                return b;
-            }
-            if (b.IsIdentity)
-            {
-                return a;
-            }
-            return new Quaternion(
-                a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,
-                a.w * b.y - a.x * b.z + a.y * b.w + a.z * b.x,
-                a.w * b.z + a.x * b.y - a.y * b.x + a.z * b.w,
-                a.w * b.w - a.x * b.x - a.y * b.y - a.z * b.z);
         }
 
         private static float Repeat360(float angle)

@@ -8,7 +8,6 @@ namespace UnityEngine
     {
         internal Transform m_Parent;
         internal readonly List<Transform> m_Children = new List<Transform>();
-        internal Quaternion m_LocalRotation = Quaternion.identity;
 
         internal Transform()
         {
@@ -22,11 +21,7 @@ namespace UnityEngine
             set { localPosition = m_Parent == null ? value : value - m_Parent.position; }
         }
 
-        public Quaternion rotation
-        {
-            get { return m_Parent == null ? m_LocalRotation : m_Parent.rotation * m_LocalRotation; }
-            set { m_LocalRotation = m_Parent == null ? value : Quaternion.Inverse(m_Parent.rotation) * value; }
-        }
+        public Quaternion rotation { get; set; } = Quaternion.identity;
 
         public Vector3 eulerAngles
         {
@@ -64,7 +59,6 @@ namespace UnityEngine
         {
             bool was = m_GameObject.activeInHierarchy;
             Vector3 world = position;
-            Quaternion worldRotation = rotation;
             m_Parent = p;
             if (!ReferenceEquals(p, null))
             {
@@ -73,7 +67,6 @@ namespace UnityEngine
             if (worldPositionStays)
             {
                 position = world;
-                rotation = worldRotation;
             }
             Engine.ActiveChanged(m_GameObject, was);
         }
@@ -105,7 +98,7 @@ namespace UnityEngine
         internal virtual void CopyLocal(Transform source)
         {
             localPosition = source.localPosition;
-            m_LocalRotation = source.m_LocalRotation;
+            rotation = source.rotation;
             localScale = source.localScale;
         }
 

@@ -24,28 +24,8 @@ namespace UnityEngine.EventSystems
         void OnPointerClick(PointerEventData eventData);
     }
 
-    public interface IPointerDownHandler
-    {
-        void OnPointerDown(PointerEventData eventData);
-    }
-
-    public interface IPointerUpHandler
-    {
-        void OnPointerUp(PointerEventData eventData);
-    }
-
+    // The typed commands stand in for the EventSystem that sends it; no script reads it.
     public class PointerEventData
     {
-        public PointerEventData(EventSystem eventSystem)
-        {
-        }
-
-        public Vector2 position { get; set; }
-    }
-
-    // No scene here has one: the typed commands stand in for it.
-    public class EventSystem : MonoBehaviour
-    {
-        public static EventSystem current { get; }
     }
 }

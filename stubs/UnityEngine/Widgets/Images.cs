@@ -83,7 +83,7 @@ namespace UnityEngine
         public static void CaptureScreenshot(string filename)
         {
             string path = LocalSeparators(filename);
-            Host.AtEndOfFrame(() => Write(path));
+            Engine.AtEndOfFrame(() => Write(path));
         }
 
         private static void Write(string path)

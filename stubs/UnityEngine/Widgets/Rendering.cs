@@ -65,13 +65,11 @@ namespace UnityEngine
         public Color endColor { get; set; } = Color.white;
         public float startWidth { get; set; } = 1f;
         public float endWidth { get; set; } = 1f;
-        public bool useWorldSpace { get; set; } = true;
 
         public override string Describe()
         {
             return Describing.Join(base.Describe(), "positionCount=" + m_Positions.Length + " startColor=" + startColor
-                + " endColor=" + endColor + " width=" + Describing.Num(startWidth) + ".." + Describing.Num(endWidth)
-                + " useWorldSpace=" + useWorldSpace);
+                + " endColor=" + endColor + " width=" + Describing.Num(startWidth) + ".." + Describing.Num(endWidth));
         }
     }
 }

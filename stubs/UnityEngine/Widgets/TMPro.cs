@@ -50,7 +50,7 @@ namespace TMPro
     {
     }
 
-    public class TMP_Dropdown : Selectable
+    public class TMP_Dropdown : MonoBehaviour
     {
         [Serializable]
         public class OptionData

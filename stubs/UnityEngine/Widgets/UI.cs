@@ -69,16 +69,7 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Selectable : MonoBehaviour
-    {
-        // Nothing here makes a widget non-interactable.
-        public virtual bool IsInteractable()
-        {
-            return true;
-        }
-    }
-
-    public class Button : Selectable, IPointerClickHandler
+    public class Button : MonoBehaviour, IPointerClickHandler
     {
         [Serializable]
         public class ButtonClickedEvent : UnityEvent
@@ -98,7 +89,7 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Slider : Selectable
+    public class Slider : MonoBehaviour
     {
         [Serializable]
         public class SliderEvent : UnityEvent<float>
@@ -171,7 +162,7 @@ namespace UnityEngine.UI
         }
     }
 
-    public class InputField : Selectable
+    public class InputField : MonoBehaviour
     {
         [Serializable]
         public class SubmitEvent : UnityEvent<string>
