@@ -16,5 +16,8 @@ public static class Program
     {
         Register();
         Host.Run(Console.In);
+        // With the command input still open, Mono's shutdown after Main now and then never
+        // finishes; the quit game ends here.
+        Environment.Exit(0);
     }
 }
