@@ -248,9 +248,9 @@ public class Image_Create : MonoBehaviour
 
             file_num = names.Count();
 
-            // This saves the folder without a trailing slash, while Load_Image appends the
-            // subfolder name directly. The two formats therefore differ.
-            SaveGame.Save("All_path", Application.dataPath + "/../YOUR_RESOURCES/All/Sample");
+            // Saved as the base folder and the subfolder name, the form Load_Image reads back.
+            SaveGame.Save("All_path", Application.dataPath + "/../YOUR_RESOURCES/All/");
+            SaveGame.Save(all_dropdown_select, "Sample");
 
             _Title_Manager.Caution();
 
@@ -258,7 +258,8 @@ public class Image_Create : MonoBehaviour
         }
         else if (file_num > 0)
         {
-            SaveGame.Save("All_path", s);
+            SaveGame.Save("All_path", Path.GetDirectoryName(s) + "/");
+            SaveGame.Save(all_dropdown_select, Path.GetFileName(s));
         }
         
         foreach (string p in names)
@@ -299,7 +300,8 @@ public class Image_Create : MonoBehaviour
 
             file_num_for_same_correct = names.Count();
 
-            SaveGame.Save("Correct_path", Application.dataPath + "/../YOUR_RESOURCES/Same/Correct/Sample");
+            SaveGame.Save("Correct_path", Application.dataPath + "/../YOUR_RESOURCES/Same/Correct/");
+            SaveGame.Save(same_c_dropdown_select, "Sample");
 
             _Title_Manager.Caution();
 
@@ -307,7 +309,8 @@ public class Image_Create : MonoBehaviour
         }
         else if (file_num_for_same_correct > 0)
         {
-            SaveGame.Save("Correct_path", s);
+            SaveGame.Save("Correct_path", Path.GetDirectoryName(s) + "/");
+            SaveGame.Save(same_c_dropdown_select, Path.GetFileName(s));
         }
         foreach (string p in names)
         {
@@ -346,7 +349,8 @@ public class Image_Create : MonoBehaviour
 
             file_num_for_same_incorrect = names.Count();
 
-            SaveGame.Save("Incorrect_path", Application.dataPath + "/../YOUR_RESOURCES/Same/Others/Sample");
+            SaveGame.Save("Incorrect_path", Application.dataPath + "/../YOUR_RESOURCES/Same/Others/");
+            SaveGame.Save(same_ic_dropdown_select, "Sample");
 
             _Title_Manager.Caution();
 
@@ -354,7 +358,8 @@ public class Image_Create : MonoBehaviour
         }
         else if (file_num_for_same_incorrect > 0)
         {
-            SaveGame.Save("Incorrect_path", s);
+            SaveGame.Save("Incorrect_path", Path.GetDirectoryName(s) + "/");
+            SaveGame.Save(same_ic_dropdown_select, Path.GetFileName(s));
         }
         foreach (string p in names)
         {
@@ -400,14 +405,16 @@ public class Image_Create : MonoBehaviour
             //警告用テキストの表示
             _Title_Manager.Caution_for_Sequential();
 
-            SaveGame.Save("The_Order_path", Application.dataPath + "/../YOUR_RESOURCES/Sequential/数字");
+            SaveGame.Save("The_Order_path", Application.dataPath + "/../YOUR_RESOURCES/Sequential/");
+            SaveGame.Save(sec_dropdown_select, "数字");
 
             Debug.Log("s" + s);
 
         }
         else if (file_num_for_the_order >= 15)
         {
-            SaveGame.Save("The_Order_path", s);
+            SaveGame.Save("The_Order_path", Path.GetDirectoryName(s) + "/");
+            SaveGame.Save(sec_dropdown_select, Path.GetFileName(s));
         }
         foreach (string p in names)
         {

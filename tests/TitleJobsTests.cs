@@ -327,14 +327,15 @@ namespace Tests
             }
         }
 
-        // The folder dialog's choice goes to these methods (the dialog itself needs a display);
-        // names: the method's suffix, the list it fills, the key it saves the folder under.
+        // The folder dialog's choice goes to these methods (the dialog itself needs a display),
+        // and a dropdown's change later reloads every list from the saved folders;
+        // names: the method's suffix, the list it fills.
         [Theory]
-        [InlineData("All Hit_The_All_path All_path", "All/Empty", 0, "no Images", "All/Sample", 15)]
-        [InlineData("Same_correct Same_Correct_path Correct_path", "Same/Correct/Empty", 0, "no Images", "Same/Correct/Sample", 4)]
-        [InlineData("Same_other Same_Incorrect_path Incorrect_path", "Same/Others/Empty", 0, "no Images", "Same/Others/Sample", 2)]
-        [InlineData("sequential The_Order_path The_Order_path", "Sequential/Few", 14, "short of Images", "Sequential/数字", 15)]
-        [InlineData("sequential The_Order_path The_Order_path", "Sequential/Full", 15, null, "Sequential/Full", 15)]
+        [InlineData("All Hit_The_All_path", "All/Empty", 0, "no Images", "All/Sample", 15)]
+        [InlineData("Same_correct Same_Correct_path", "Same/Correct/Empty", 0, "no Images", "Same/Correct/Sample", 4)]
+        [InlineData("Same_other Same_Incorrect_path", "Same/Others/Empty", 0, "no Images", "Same/Others/Sample", 2)]
+        [InlineData("sequential The_Order_path", "Sequential/Few", 14, "short of Images", "Sequential/数字", 15)]
+        [InlineData("sequential The_Order_path", "Sequential/Full", 15, null, "Sequential/Full", 15)]
         public void A_chosen_folder_with_too_few_pictures_falls_back_to_the_samples_with_a_caution(string names, string folder, int pictures, string caution, string used, int count)
         {
             Play.Title();
@@ -343,13 +344,19 @@ namespace Tests
             {
                 Play.Do("wait 0.2", "click Canvas/Image_Select_btn");
                 string[] name = names.Split(' ');
-                typeof(Image_Create).GetMethod("Folder_path_Change_" + name[0]).Invoke(Object.FindObjectOfType<Image_Create>(), new object[] { dir });
-                List<string> paths = (List<string>)typeof(Image_Create).GetField(name[1]).GetValue(null);
-                Assert.Equal(count, paths.Count);
-                Assert.All(paths, p => Assert.EndsWith(used, Path.GetDirectoryName(p)));
-                Assert.EndsWith(used, SaveGame.Load(name[2], ""));
+                Image_Create create = Object.FindObjectOfType<Image_Create>();
+                typeof(Image_Create).GetMethod("Folder_path_Change_" + name[0]).Invoke(create, new object[] { dir });
                 Assert.Equal(caution != null, GameObject.Find("Image_Select_Canvas/Caution_Panel") != null);
                 Assert.Contains(caution ?? "", At<Text>("Image_Select_Canvas", "Caution_Panel/CautionContent_txt").text);
+                for (int load = 0; load < 2; load++)
+                {
+                    List<string> paths = (List<string>)typeof(Image_Create).GetField(name[1]).GetValue(null);
+                    Assert.Equal(count, paths.Count);
+                    Assert.All(paths, p => Assert.EndsWith(used, Path.GetDirectoryName(p)));
+                    // As DirectoryManager reloads on a dropdown's change.
+                    create.Awake();
+                    create.Load_Image();
+                }
             }
             finally
             {
