@@ -38,7 +38,7 @@ public class Target_Image : MonoBehaviour
             // WWW here is used synchronously: the texture is read straight away, without waiting
             // for the load to complete.
             www = new WWW(Image_Create.Same_Correct_path[target_count]);
-            if(i == correct_path_count)
+            if(target_count == correct_path_count)
             {
                 target_count = 0;
             }

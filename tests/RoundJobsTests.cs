@@ -115,6 +115,14 @@ namespace Tests
             // Over the round every correct and every wrong picture comes up.
             Until(() => look() || seen.Count == 6, 60);
             Assert.Equal(correct.Concat(new[] { "other_01", "other_02" }), seen.OrderBy(n => n));
+
+            // A folder of one correct picture (by the folder dialog) shows it on every target.
+            string one = Path.Combine(Play.Folder, "One");
+            Directory.CreateDirectory(one);
+            File.Copy(Path.Combine(Play.Folder, "YOUR_RESOURCES", "Same", "Correct", "Sample", "correct_01.png"), Path.Combine(one, "only.png"));
+            UnityEngine.Object.FindObjectOfType<Image_Create>().Folder_path_Change_Same_correct(one);
+            Play.Do("key r", "wait 0.6");
+            Assert.All(Enumerable.Range(0, 4), i => Assert.Equal("only", Picture(GameObject.Find("Canvas/Target_Image/Mask_" + i + "/Target_" + i))));
         }
 
         [Fact]
