@@ -37,7 +37,7 @@ public class Damage_Manager : MonoBehaviour
     void Update()
     {
         // The overlay holds at 0.9 for 0.5 s (Delay), then fades by deltaTime. After 0.7 s of
-        // fading the alpha is 0.2 and the state resets.
+        // fading the overlay is cleared and the state resets.
         if (damaged)
         {
             if(!delay)
@@ -54,6 +54,7 @@ public class Damage_Manager : MonoBehaviour
         }
         if (time > 0.7f)
         {
+            Damage_Image.color = new Color(1.0f, 1.0f, 1.0f, 0f);
             damaged = false;
             delay = false;
             time = 0f;

@@ -111,6 +111,8 @@ namespace Tests
             Assert.NotEqual(new Vector3(0f, 0f, -10f), camera.position);
             Play.Do("mouse 5 5", "wait 1");
             Assert.Equal(new Vector3(0f, 0f, -10f), camera.position);
+            Play.Do("wait 0.2");
+            Assert.Equal(0f, Play.Get<Image>("Canvas/Damage_Image").color.a);
 
             // Over the round every correct and every wrong picture comes up.
             Until(() => look() || seen.Count == 6, 60);
