@@ -259,7 +259,7 @@ public class Game_Manager : MonoBehaviour {
     }
 	/// <summary>
 	/// Wave size grows as time runs low: one enemy above 50 s, two below, three at 40 s or less,
-	/// then from 20 s down to 0 the count is 1, though the fourth spawn still starts.
+	/// four from 20 s down to 0.
 	/// </summary>
 	public void Reset_Num(){
 		rand = Random.Range(1, the_number_of_enemy);
@@ -274,7 +274,7 @@ public class Game_Manager : MonoBehaviour {
 				enemy_num = 3;
 				StartCoroutine ("Delay_tres");
 				if (game_timer <= 20 && game_timer > 0) {
-					enemy_num = 1;
+					enemy_num = 4;
 					StartCoroutine ("Delay_cuatro");
 				}
 			}

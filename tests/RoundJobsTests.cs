@@ -226,13 +226,12 @@ namespace Tests
             Assert.Equal(record ? result : best, SaveGame.Load<float>(key, -1f));
         }
 
-        // One panel above 50 s left, two below, three at 40 or less; from 20 down a wave waits for
-        // one panel only, though four are drawn.
+        // One panel above 50 s left, two below, three at 40 or less, four at 20 or less.
         [Theory]
         [InlineData(55f, 1, 1)]
         [InlineData(49f, 2, 2)]
         [InlineData(40f, 3, 3)]
-        [InlineData(20f, 1, 4)]
+        [InlineData(20f, 4, 4)]
         public void Waves_grow_as_the_time_runs_low(float left, int wave, int drawn)
         {
             Play.Title();
