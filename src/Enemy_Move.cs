@@ -349,8 +349,9 @@ public class Enemy_Move : MonoBehaviour
         //ヒットした時は後退のモーションを開始する
         if (Hit)
         {
-            // A hit before the hold ends jumps time past the peak so the panel retreats at once.
-            if (time < 1.11f)
+            // A hit before the hold ends jumps time past the peak so the panel retreats at once;
+            // a hit during the hold has already been sent back to 1.11 by Delay_Object.
+            if (time <= 1.11f)
             {
                 time = 1.12f;
                 //何度も処理しないためにここでフラグを戻す

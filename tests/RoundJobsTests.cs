@@ -127,6 +127,24 @@ namespace Tests
             Assert.All(Enumerable.Range(0, 4), i => Assert.Equal("only", Picture(GameObject.Find("Canvas/Target_Image/Mask_" + i + "/Target_" + i))));
         }
 
+        // A hit on a panel held out, with 20 s or less left, draws the next wave at once.
+        [Fact]
+        public void A_hit_late_in_the_round_draws_the_next_wave_at_once()
+        {
+            // Records go to another player's folder than the other rounds' (named by the second).
+            Play.Title();
+            Play.Do("click Canvas/Option_btn", "select Option_Canvas/Player_Panel/Player_Dropdown 1", "slide Option_Canvas/Player_Panel/Stay_Slider 2",
+                "slide Option_Canvas/Player_Panel/Dwell_Slider 0.5", "click Option_Canvas/Back_Btn", "key 1", "wait 5.1");
+            typeof(Game_Manager).GetField("sub_time", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Play.Get<Game_Manager>("Game_Manager"), 45f);
+            GameObject panel = null;
+            Assert.True(Until(() => (panel = Raised().FirstOrDefault()) != null, 5));
+            // Only the hit may draw: no wave is due from panels going back.
+            Game_Manager.Back_count = -100;
+            Game_Manager.rand = 0;
+            Assert.True(Hit(panel, () => panel.layer == 10));
+            Assert.NotEqual(0, Game_Manager.rand);
+        }
+
         [Fact]
         public void Mode_2_takes_the_numbers_in_order_and_the_result_keeps_the_best_time_and_leads_on()
         {
