@@ -115,14 +115,18 @@ public class GazeView : MonoBehaviour
         StartCoroutine(TakeScreenShot_Coroutine());
     }
 
-    private void FixedUpdate()
+    private void Update()
     {
-        // GetKeyDown is evaluated per rendered frame, so a press can be missed or seen twice when
-        // FixedUpdate runs zero or several times in that frame.
+        // GetKeyDown holds for one rendered frame, so it is read here and not in FixedUpdate,
+        // which runs zero or several times in a frame.
         if (Input.GetKeyDown(KeyCode.Space))
         {
             HeatMapCrateing();
         }
+    }
+
+    private void FixedUpdate()
+    {
         if (countstop == 0)
         {/*--代入--*/
             // Inside FixedUpdate Time.deltaTime equals the fixed step, so at the default 0.02 s,

@@ -145,6 +145,27 @@ namespace Tests
             Assert.NotEqual(0, Game_Manager.rand);
         }
 
+        // Space brings up the record and heat map on any frame, also one that runs no physics step
+        // (every sixth: 1/60 s frames, 0.02 s steps). Records go to another player's folder, as above.
+        [Fact]
+        public void Space_brings_up_the_gaze_record_on_a_frame_without_a_physics_step()
+        {
+            Play.Title();
+            Play.Do("click Canvas/Option_btn", "select Option_Canvas/Player_Panel/Player_Dropdown 1", "click Option_Canvas/Back_Btn", "key 1", "wait 1.5");
+            GazeView view = Play.Get<GazeView>("GazeView");
+            FieldInfo count = typeof(GazeView).GetField("count", BindingFlags.NonPublic | BindingFlags.Instance);
+            int samples;
+            do
+            {
+                samples = (int)count.GetValue(view);
+                Host.Frame();
+            }
+            while ((int)count.GetValue(view) != samples);
+            Play.Do("wait 0.0833", "key space", "wait 0.0167");
+            Assert.NotNull(GameObject.Find("GazeView/UI_Canvas"));
+            Assert.True(Later(() => GameObject.Find("GazeView/HeatMap_Canvas") != null));
+        }
+
         [Fact]
         public void Mode_2_takes_the_numbers_in_order_and_the_result_keeps_the_best_time_and_leads_on()
         {
