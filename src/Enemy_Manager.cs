@@ -175,15 +175,11 @@ public class Enemy_Manager : MonoBehaviour
                 if (_name.Contains("0"))
                 {
                     // Order file names containing a zero: a leading zero such as "05" becomes "5";
-                    // any other, such as "10", becomes "10".
+                    // any other, such as "10" or "20", keeps its name.
                     string[] words = _name.Split('0');
                     if (words[0] == "")
                     {
                         _name = words[1];
-                    }
-                    else
-                    {
-                        _name = "10";
                     }
                 }
                 Debug.Log("_name2 : " + _name);

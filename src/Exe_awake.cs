@@ -225,14 +225,17 @@ public class Exe_awake : MonoBehaviour {
 
     void Update()
     {
-        // X toggles the gaze mouse through the same listener as a gaze click; with several enabled
-        // buttons each invoke toggles again.
+        // X toggles the gaze mouse once, through the listener of the first enabled button, as a
+        // gaze click does.
         if (Input.GetKeyDown(KeyCode.X))
         {
             foreach (Button obj in eye_button)
             {
                 if(obj.enabled)
-                obj.onClick.Invoke();
+                {
+                    obj.onClick.Invoke();
+                    break;
+                }
             }
         }
     }
