@@ -248,9 +248,7 @@ public class Image_Create : MonoBehaviour
 
             file_num = names.Count();
 
-            // Saved as the base folder and the subfolder name, the form Load_Image reads back.
-            SaveGame.Save("All_path", Application.dataPath + "/../YOUR_RESOURCES/All/");
-            SaveGame.Save(all_dropdown_select, "Sample");
+            Save_Folder("All_path", all_dropdown_select, Application.dataPath + "/../YOUR_RESOURCES/All/Sample");
 
             _Title_Manager.Caution();
 
@@ -258,8 +256,7 @@ public class Image_Create : MonoBehaviour
         }
         else if (file_num > 0)
         {
-            SaveGame.Save("All_path", Path.GetDirectoryName(s) + "/");
-            SaveGame.Save(all_dropdown_select, Path.GetFileName(s));
+            Save_Folder("All_path", all_dropdown_select, s);
         }
         
         foreach (string p in names)
@@ -300,8 +297,7 @@ public class Image_Create : MonoBehaviour
 
             file_num_for_same_correct = names.Count();
 
-            SaveGame.Save("Correct_path", Application.dataPath + "/../YOUR_RESOURCES/Same/Correct/");
-            SaveGame.Save(same_c_dropdown_select, "Sample");
+            Save_Folder("Correct_path", same_c_dropdown_select, Application.dataPath + "/../YOUR_RESOURCES/Same/Correct/Sample");
 
             _Title_Manager.Caution();
 
@@ -309,8 +305,7 @@ public class Image_Create : MonoBehaviour
         }
         else if (file_num_for_same_correct > 0)
         {
-            SaveGame.Save("Correct_path", Path.GetDirectoryName(s) + "/");
-            SaveGame.Save(same_c_dropdown_select, Path.GetFileName(s));
+            Save_Folder("Correct_path", same_c_dropdown_select, s);
         }
         foreach (string p in names)
         {
@@ -349,8 +344,7 @@ public class Image_Create : MonoBehaviour
 
             file_num_for_same_incorrect = names.Count();
 
-            SaveGame.Save("Incorrect_path", Application.dataPath + "/../YOUR_RESOURCES/Same/Others/");
-            SaveGame.Save(same_ic_dropdown_select, "Sample");
+            Save_Folder("Incorrect_path", same_ic_dropdown_select, Application.dataPath + "/../YOUR_RESOURCES/Same/Others/Sample");
 
             _Title_Manager.Caution();
 
@@ -358,8 +352,7 @@ public class Image_Create : MonoBehaviour
         }
         else if (file_num_for_same_incorrect > 0)
         {
-            SaveGame.Save("Incorrect_path", Path.GetDirectoryName(s) + "/");
-            SaveGame.Save(same_ic_dropdown_select, Path.GetFileName(s));
+            Save_Folder("Incorrect_path", same_ic_dropdown_select, s);
         }
         foreach (string p in names)
         {
@@ -405,16 +398,14 @@ public class Image_Create : MonoBehaviour
             //警告用テキストの表示
             _Title_Manager.Caution_for_Sequential();
 
-            SaveGame.Save("The_Order_path", Application.dataPath + "/../YOUR_RESOURCES/Sequential/");
-            SaveGame.Save(sec_dropdown_select, "数字");
+            Save_Folder("The_Order_path", sec_dropdown_select, Application.dataPath + "/../YOUR_RESOURCES/Sequential/数字");
 
             Debug.Log("s" + s);
 
         }
         else if (file_num_for_the_order >= 15)
         {
-            SaveGame.Save("The_Order_path", Path.GetDirectoryName(s) + "/");
-            SaveGame.Save(sec_dropdown_select, Path.GetFileName(s));
+            Save_Folder("The_Order_path", sec_dropdown_select, s);
         }
         foreach (string p in names)
         {
@@ -431,5 +422,15 @@ public class Image_Create : MonoBehaviour
             The_Order_path[n] = tmp;
         }
 
+    }
+
+    /// <summary>
+    /// A chosen folder is saved as its base folder and its subfolder name, the form Load_Image
+    /// reads back.
+    /// </summary>
+    private void Save_Folder(string path_key, string select_key, string folder)
+    {
+        SaveGame.Save(path_key, Path.GetDirectoryName(folder) + "/");
+        SaveGame.Save(select_key, Path.GetFileName(folder));
     }
 }

@@ -348,15 +348,17 @@ namespace Tests
                 typeof(Image_Create).GetMethod("Folder_path_Change_" + name[0]).Invoke(create, new object[] { dir });
                 Assert.Equal(caution != null, GameObject.Find("Image_Select_Canvas/Caution_Panel") != null);
                 Assert.Contains(caution ?? "", At<Text>("Image_Select_Canvas", "Caution_Panel/CautionContent_txt").text);
-                for (int load = 0; load < 2; load++)
+                System.Action check = () =>
                 {
                     List<string> paths = (List<string>)typeof(Image_Create).GetField(name[1]).GetValue(null);
                     Assert.Equal(count, paths.Count);
                     Assert.All(paths, p => Assert.EndsWith(used, Path.GetDirectoryName(p)));
-                    // As DirectoryManager reloads on a dropdown's change.
-                    create.Awake();
-                    create.Load_Image();
-                }
+                };
+                check();
+                // As DirectoryManager reloads on a dropdown's change.
+                create.Awake();
+                create.Load_Image();
+                check();
             }
             finally
             {
