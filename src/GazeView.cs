@@ -47,7 +47,7 @@ public class GazeView : MonoBehaviour
     //カウンタ
     int count = 0;
     /// <summary>
-    /// Snapshot of count taken when recording stops; the CSV loop writes countend - 1 rows.
+    /// Snapshot of count taken when recording stops; the CSV loop writes countend rows.
     /// </summary>
     int countend = 0;
     /// <summary>
@@ -244,7 +244,7 @@ public class GazeView : MonoBehaviour
         // which is the only order that keeps them non-null here.
         sw.WriteLine(resolution[0].ToString() + "," + resolution[1].ToString() + "," + datacount.ToString());
         sw.WriteLine("#GameTime,Gaze_X,Gaze_Y");
-        for (int i = 0; i < countend - 1; i++)
+        for (int i = 0; i < countend; i++)
         {
             sw.Write(GameTime[i].ToString("f3"));
             sw.Write(",");
@@ -314,6 +314,12 @@ public class GazeView : MonoBehaviour
         line_canvas.SetActive(true);
         hm_canvas.gameObject.GetComponent<Image>().sprite = spr_hm;
         line_canvas.gameObject.GetComponent<Image>().sprite = spr_line;
+        // The overlay needs the screenshot taken one second after start, so a request within
+        // that second waits for it.
+        while (gazeViewSceenShot_1Second == null || !File.Exists(gazeViewSceenShot_1Second))
+        {
+            yield return null;
+        }
         ConbineSSAndHM_Method();
         yield return null;
     }
@@ -365,8 +371,7 @@ public class GazeView : MonoBehaviour
         {
             Directory.CreateDirectory(directory_path);
         }
-        // The overlay later opens the image at this path, so an overlay requested within the first
-        // second finds it unset.
+        // The overlay later opens the image at this path, once the file is written.
         gazeViewSceenShot_1Second = "./YOUR_RECORD/" + player_name + "/" + playDate + ".png";
         ScreenCapture.CaptureScreenshot(".\\YOUR_RECORD\\" + player_name + "\\" + playDate + ".png");
     }

@@ -62,7 +62,7 @@ namespace Tests
             Assert.EndsWith(",1", lines[1]);
             Assert.Equal("0,2,0.5,2,60s", lines[3]);
             Assert.Contains(lines.Skip(7), l => l.EndsWith("," + gaze.x + "," + gaze.y));
-            Assert.Equal(int.Parse(lines[5].Split(',')[2]) - 1, lines.Length - 7);
+            Assert.Equal(int.Parse(lines[5].Split(',')[2]), lines.Length - 7);
             foreach (string image in new[] { "_HM", "_Line", "_Point", "_SS_HM" })
             {
                 Assert.True(File.Exists(stem + image + ".png"), image);
