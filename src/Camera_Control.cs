@@ -23,8 +23,8 @@ public class Camera_Control : MonoBehaviour
     void Update()
     {
         RaycastHit hit;
-        // A miss keeps the last value of Hit_Enemy, because the flag only changes when the ray
-        // hits something within 1000 units.
+        // Only a ray that hits a panel's EnhanceObject within 1000 units sets Hit_Enemy; any
+        // other hit, or none, clears it.
         if(Physics.Raycast(_camera.ScreenPointToRay(Input.mousePosition), out hit, 1000.0f))
         {
             if(hit.collider.gameObject.name == "EnhanceObject")
@@ -35,6 +35,10 @@ public class Camera_Control : MonoBehaviour
             {
                 Hit_Enemy = false;
             }
+        }
+        else
+        {
+            Hit_Enemy = false;
         }
     }
 }

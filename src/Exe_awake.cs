@@ -241,7 +241,7 @@ public class Exe_awake : MonoBehaviour {
     }
 
     /// <summary>
-    /// Runs on a background thread; only static fields and Win32 calls are touched here, no Unity
+    /// Runs on a background thread; only plain fields and Win32 calls are touched here, no Unity
     /// objects except Debug.Log.
     /// </summary>
     private void OutputHandler(object sender, DataReceivedEventArgs args)
@@ -254,10 +254,12 @@ public class Exe_awake : MonoBehaviour {
             {
                 case MOUSE_ON:
                     EyeCon_Controll.Gazemouse_is_running = true;
+                    X_Push = true;
                     UnityEngine.Debug.Log("Yes!");
                     break;
                 case MOUSE_OFF:
                     EyeCon_Controll.Gazemouse_is_running = false;
+                    X_Push = false;
                     UnityEngine.Debug.Log("No!");
 
                     //ゲームウィンドウを前面に

@@ -60,8 +60,8 @@ public class Game_Manager : MonoBehaviour {
 		Animation_Manager  = GameObject.Find ("Animation_Manager");
 		animation_controller = Animation_Manager.GetComponent<Animation_Controller> ();
 
-        // initial_num receives 1..15 appended, so it grows by fifteen on every scene load because
-        // the list is static.
+        // initial_num is static, so it is emptied before 1..15 are appended on each scene load.
+        initial_num.Clear();
         for (int i = 1; i < 16; ++i)
         {
             initial_num.Add(i);
