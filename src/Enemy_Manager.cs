@@ -269,6 +269,11 @@ public class Enemy_Manager : MonoBehaviour
         gameObject.tag = "Enemy";
         this_material.material = Default_Material;
 
+        // The last picture's request, texture and sprite are freed before the next is loaded.
+        www.Dispose();
+        Destroy(texture);
+        Destroy(sprite);
+
         //正解のサーフェスの画像ファイルをWWWで取得する
         www = new WWW(Image_Create.Same_Correct_path[Image_Create.image_counter]);
         // Walks through the correct images in a loop, wrapping to 0 at max_image_num.
@@ -309,6 +314,10 @@ public class Enemy_Manager : MonoBehaviour
         gameObject.tag = "Bad_Enemy";
         this_material.material = Evil_Material;
 
+        // The last picture's request, texture and sprite are freed before the next is loaded.
+        www.Dispose();
+        Destroy(texture);
+        Destroy(sprite);
 
         //不正解のサーフェスの画像ファイルをWWWで取得する
         www = new WWW(Image_Create.Same_Incorrect_path[Image_Create.others_image_counter]);

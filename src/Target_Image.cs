@@ -52,6 +52,7 @@ public class Target_Image : MonoBehaviour
             image_height = 100f;
 
             texture = www.texture;
+            www.Dispose();
             texture_width  = texture.width;
             texture_height = texture.height;
 

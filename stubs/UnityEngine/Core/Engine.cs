@@ -71,10 +71,17 @@ namespace UnityEngine
             }
         }
 
-        // The scripts destroy only GameObjects.
+        // GameObjects go at the end of the frame; a texture or sprite holds nothing to free.
         internal static void Destroy(Object obj)
         {
-            s_Destroy.Add((GameObject)obj);
+            if (obj is GameObject)
+            {
+                s_Destroy.Add((GameObject)obj);
+            }
+            else
+            {
+                obj.m_Destroyed = true;
+            }
         }
 
         private static void DestroyPending()

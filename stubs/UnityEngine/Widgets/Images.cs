@@ -46,7 +46,7 @@ namespace UnityEngine
     }
 
     // Loads a file:// URL (backslashes allowed) at once, so it is done when made.
-    public class WWW
+    public class WWW : System.IDisposable
     {
         private readonly string m_Name;
         private readonly byte[] m_Bytes;
@@ -73,6 +73,11 @@ namespace UnityEngine
         public AudioClip GetAudioClip(bool threeD, bool stream)
         {
             return AudioClip.FromWav(m_Name, m_Bytes);
+        }
+
+        // The file's bytes are managed memory: nothing to release.
+        public void Dispose()
+        {
         }
     }
 
