@@ -129,24 +129,24 @@ public class Image_Create : MonoBehaviour
         path_array = System.IO.Directory.GetFiles(SaveGame.Load<string>("All_path", Application.dataPath + "/../YOUR_RESOURCES/All/") + SaveGame.Load(all_dropdown_select, "Sample"), "*.*");
         origin_path_all = System.IO.Directory.GetFiles(Application.dataPath + "/../YOUR_RESOURCES/All/Sample", "*.*");
 
-        // The extension match is case-sensitive and needs the leading dot. For example, "a.png" is
-        // kept, while "a.PNG" and "a.jpeg" are dropped.
+        // The extension match ignores case and needs the leading dot. For example, "a.png" and
+        // "a.PNG" are kept, while "a.jpeg" is dropped.
         IEnumerable<string> names = from p in path_array
-        where patterns[0] == Path.GetExtension(p) || patterns[1] == Path.GetExtension(p) || patterns[2] == Path.GetExtension(p)
+        where patterns[0] == Path.GetExtension(p).ToLower() || patterns[1] == Path.GetExtension(p).ToLower() || patterns[2] == Path.GetExtension(p).ToLower()
         select p;
 
         path_array_for_same_correct = System.IO.Directory.GetFiles(SaveGame.Load<string>("Correct_path", Application.dataPath + "/../YOUR_RESOURCES/Same/Correct/") + SaveGame.Load(same_c_dropdown_select, "Sample"), "*.*");
         origin_path_correct = System.IO.Directory.GetFiles(Application.dataPath + "/../YOUR_RESOURCES/Same/Correct/Sample", "*.*");
 
         IEnumerable<string> match_correct = from p in path_array_for_same_correct
-        where patterns[0] == Path.GetExtension(p) || patterns[1] == Path.GetExtension(p) || patterns[2] == Path.GetExtension(p)
+        where patterns[0] == Path.GetExtension(p).ToLower() || patterns[1] == Path.GetExtension(p).ToLower() || patterns[2] == Path.GetExtension(p).ToLower()
         select p;
 
         path_array_for_the_order = System.IO.Directory.GetFiles(SaveGame.Load<string>("The_Order_path", Application.dataPath + "/../YOUR_RESOURCES/Sequential/") + SaveGame.Load(sec_dropdown_select, "数字"), "*.*");
         origin_path_sequential = System.IO.Directory.GetFiles(Application.dataPath + "/../YOUR_RESOURCES/Sequential/数字", "*.*");
 
         IEnumerable<string> the_order = from p in path_array_for_the_order
-                                        where patterns[0] == Path.GetExtension(p) || patterns[1] == Path.GetExtension(p) || patterns[2] == Path.GetExtension(p)
+                                        where patterns[0] == Path.GetExtension(p).ToLower() || patterns[1] == Path.GetExtension(p).ToLower() || patterns[2] == Path.GetExtension(p).ToLower()
                                         select p;
 
 
@@ -154,7 +154,7 @@ public class Image_Create : MonoBehaviour
         origin_path_incorrect = System.IO.Directory.GetFiles(Application.dataPath + "/../YOUR_RESOURCES/Same/Others/Sample", "*.*");
 
         IEnumerable<string> Dont_Match = from p in path_array_for_same_incorrect
-                                  where patterns[0] == Path.GetExtension(p) || patterns[1] == Path.GetExtension(p) || patterns[2] == Path.GetExtension(p)
+                                  where patterns[0] == Path.GetExtension(p).ToLower() || patterns[1] == Path.GetExtension(p).ToLower() || patterns[2] == Path.GetExtension(p).ToLower()
                                   select p;
 
 
@@ -232,7 +232,7 @@ public class Image_Create : MonoBehaviour
         path_array = System.IO.Directory.GetFiles(s, "*.*");
 
         IEnumerable<string> names = from p in path_array
-        where patterns[0] == Path.GetExtension(p) || patterns[1] == Path.GetExtension(p) || patterns[2] == Path.GetExtension(p)
+        where patterns[0] == Path.GetExtension(p).ToLower() || patterns[1] == Path.GetExtension(p).ToLower() || patterns[2] == Path.GetExtension(p).ToLower()
         select p;
 
         //リストに格納された要素数(画像ファイル数)を取得
@@ -243,7 +243,7 @@ public class Image_Create : MonoBehaviour
         if (file_num == 0)
         {
             names = from p in origin_path_all
-                    where patterns[0] == Path.GetExtension(p) || patterns[1] == Path.GetExtension(p) || patterns[2] == Path.GetExtension(p)
+                    where patterns[0] == Path.GetExtension(p).ToLower() || patterns[1] == Path.GetExtension(p).ToLower() || patterns[2] == Path.GetExtension(p).ToLower()
                     select p;
 
             file_num = names.Count();
@@ -280,7 +280,7 @@ public class Image_Create : MonoBehaviour
         path_array_for_same_correct = System.IO.Directory.GetFiles(s, "*.*");
 
         IEnumerable<string> names = from p in path_array_for_same_correct
-        where patterns[0] == Path.GetExtension(p) || patterns[1] == Path.GetExtension(p) || patterns[2] == Path.GetExtension(p)
+        where patterns[0] == Path.GetExtension(p).ToLower() || patterns[1] == Path.GetExtension(p).ToLower() || patterns[2] == Path.GetExtension(p).ToLower()
         select p;
 
         //リストに格納された要素数(画像ファイル数)を取得
@@ -292,7 +292,7 @@ public class Image_Create : MonoBehaviour
         if (file_num_for_same_correct == 0)
         {
             names = from p in origin_path_correct
-                    where patterns[0] == Path.GetExtension(p) || patterns[1] == Path.GetExtension(p) || patterns[2] == Path.GetExtension(p)
+                    where patterns[0] == Path.GetExtension(p).ToLower() || patterns[1] == Path.GetExtension(p).ToLower() || patterns[2] == Path.GetExtension(p).ToLower()
                     select p;
 
             file_num_for_same_correct = names.Count();
@@ -327,7 +327,7 @@ public class Image_Create : MonoBehaviour
         path_array_for_same_incorrect = Directory.GetFiles(s, "*.*");
 
         IEnumerable<string> names = from p in path_array_for_same_incorrect
-                                    where patterns[0] == Path.GetExtension(p) || patterns[1] == Path.GetExtension(p) || patterns[2] == Path.GetExtension(p)
+                                    where patterns[0] == Path.GetExtension(p).ToLower() || patterns[1] == Path.GetExtension(p).ToLower() || patterns[2] == Path.GetExtension(p).ToLower()
                                     select p;
 
         //リストに格納された要素数(画像ファイル数)を取得
@@ -339,7 +339,7 @@ public class Image_Create : MonoBehaviour
         if (file_num_for_same_incorrect == 0)
         {
             names = from p in origin_path_incorrect
-                    where patterns[0] == Path.GetExtension(p) || patterns[1] == Path.GetExtension(p) || patterns[2] == Path.GetExtension(p)
+                    where patterns[0] == Path.GetExtension(p).ToLower() || patterns[1] == Path.GetExtension(p).ToLower() || patterns[2] == Path.GetExtension(p).ToLower()
                     select p;
 
             file_num_for_same_incorrect = names.Count();
@@ -378,7 +378,7 @@ public class Image_Create : MonoBehaviour
         path_array_for_the_order = System.IO.Directory.GetFiles(s, "*.*");
 
         IEnumerable<string> names = from p in path_array_for_the_order
-                                    where patterns[0] == Path.GetExtension(p) || patterns[1] == Path.GetExtension(p) || patterns[2] == Path.GetExtension(p)
+                                    where patterns[0] == Path.GetExtension(p).ToLower() || patterns[1] == Path.GetExtension(p).ToLower() || patterns[2] == Path.GetExtension(p).ToLower()
                                     select p;
 
         //リストに格納された要素数(画像ファイル数)を取得
@@ -390,7 +390,7 @@ public class Image_Create : MonoBehaviour
         if (file_num_for_the_order < 15)
         {
             names = from p in origin_path_sequential
-                    where patterns[0] == Path.GetExtension(p) || patterns[1] == Path.GetExtension(p) || patterns[2] == Path.GetExtension(p)
+                    where patterns[0] == Path.GetExtension(p).ToLower() || patterns[1] == Path.GetExtension(p).ToLower() || patterns[2] == Path.GetExtension(p).ToLower()
                     select p;
 
             file_num_for_the_order = names.Count();
