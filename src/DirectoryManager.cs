@@ -82,15 +82,11 @@ public class DirectoryManager : MonoBehaviour
         // name selects index 0.
         if (op_data_sec.Contains(SaveGameFree.SaveGame.Load<string>(sec_dropdown_select, "数字")))
         {
-            int num = op_data_sec.IndexOf(SaveGameFree.SaveGame.Load<string>(sec_dropdown_select, "数字"));
-
-            sec_dropdown.value = num;
+            sec_dropdown.value = op_data_sec.IndexOf(SaveGameFree.SaveGame.Load<string>(sec_dropdown_select, "数字"));
         }
         else
         {
-            int para = 0;
-
-            sec_dropdown.value = para;
+            sec_dropdown.value = 0;
         }
         
         //  all
@@ -112,15 +108,11 @@ public class DirectoryManager : MonoBehaviour
 
         if (op_data_all.Contains(SaveGameFree.SaveGame.Load<string>(all_dropdown_select, "Sample")))
         {
-            int num = op_data_all.IndexOf(SaveGameFree.SaveGame.Load<string>(all_dropdown_select, "Sample"));
-
-            all_dropdown.value = num;
+            all_dropdown.value = op_data_all.IndexOf(SaveGameFree.SaveGame.Load<string>(all_dropdown_select, "Sample"));
         }
         else
         {
-            int para = 0;
-
-            all_dropdown.value = para;
+            all_dropdown.value = 0;
         }
         
         // same _ correct
@@ -142,15 +134,11 @@ public class DirectoryManager : MonoBehaviour
         
         if (op_data_same_c.Contains(SaveGameFree.SaveGame.Load<string>(same_c_dropdown_select, "Sample")))
         {
-            int num = op_data_same_c.IndexOf(SaveGameFree.SaveGame.Load<string>(same_c_dropdown_select, "Sample"));
-
-            same_c_dropdown.value = num;
+            same_c_dropdown.value = op_data_same_c.IndexOf(SaveGameFree.SaveGame.Load<string>(same_c_dropdown_select, "Sample"));
         }
         else
         {
-            int para = 0;
-
-            same_c_dropdown.value = para;
+            same_c_dropdown.value = 0;
         }
         
         // same _ incorrect
@@ -172,15 +160,11 @@ public class DirectoryManager : MonoBehaviour
         
         if (op_data_same_ic.Contains(SaveGameFree.SaveGame.Load<string>(same_ic_dropdown_select, "Sample")))
         {
-            int num = op_data_same_ic.IndexOf(SaveGameFree.SaveGame.Load<string>(same_ic_dropdown_select, "Sample"));
-
-            same_ic_dropdown.value = num;
+            same_ic_dropdown.value = op_data_same_ic.IndexOf(SaveGameFree.SaveGame.Load<string>(same_ic_dropdown_select, "Sample"));
         }
         else
         {
-            int para = 0;
-
-            same_ic_dropdown.value = para;
+            same_ic_dropdown.value = 0;
         }
         
         // onvalueChanged
