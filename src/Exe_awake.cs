@@ -47,7 +47,7 @@ public class Exe_awake : MonoBehaviour {
     private const string MOUSE_ON = "0";
     private const string MOUSE_OFF = "1";
 
-    private string s;
+    private string outputLine;
 
     [SerializeField]
     private Texture2D cursorImage;
@@ -195,7 +195,7 @@ public class Exe_awake : MonoBehaviour {
             cmdprocess.StartInfo.FileName = UnityEngine.Application.dataPath + "/../EyeMoTMouse\\EyeMoTMouse.exe";
 
             // Passed to the executable as its only argument, "30".
-            cmdprocess.StartInfo.Arguments = 30.ToString();
+            cmdprocess.StartInfo.Arguments = "30";
 
             cmdprocess.Exited += cmdprocess_Exited;
             cmdprocess.EnableRaisingEvents = true;
@@ -248,9 +248,9 @@ public class Exe_awake : MonoBehaviour {
     {
         if (!String.IsNullOrEmpty(args.Data))
         {
-            s = args.Data.Trim();
+            outputLine = args.Data.Trim();
 
-            switch (s)
+            switch (outputLine)
             {
                 case MOUSE_ON:
                     EyeCon_Controll.Gazemouse_is_running = true;
@@ -276,9 +276,9 @@ public class Exe_awake : MonoBehaviour {
 
                 default:
                     //eyemot
-                    if (s.Contains("EyeMoTMouse"))
+                    if (outputLine.Contains("EyeMoTMouse"))
                     {
-                        TobiiDataSepManage(s);
+                        TobiiDataSepManage(outputLine);
                     }
 
                     break;
@@ -429,11 +429,11 @@ public class Exe_awake : MonoBehaviour {
     /// Empty blocks from leading, trailing or doubled separators are skipped.
     /// </summary>
     public void TobiiDataSepManage(string msg) {
-        string[] tobiiDataBork = msg.Split(blockSepChar);
+        string[] tobiiDataBlock = msg.Split(blockSepChar);
 
-        for (int i = 0; i < tobiiDataBork.Length; i++) {
-            if (tobiiDataBork[i].Length != 0) {
-                TobiiDataManage(tobiiDataBork[i]);
+        for (int i = 0; i < tobiiDataBlock.Length; i++) {
+            if (tobiiDataBlock[i].Length != 0) {
+                TobiiDataManage(tobiiDataBlock[i]);
             }
         }
     }
