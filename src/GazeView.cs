@@ -330,8 +330,8 @@ public class GazeView : MonoBehaviour
 
         // Skips the 8-byte signature, 4-byte chunk length and 4-byte IHDR tag, landing on the
         // big-endian width and height.
-        const int pngSignatureLength = 16;
-        int pos = pngSignatureLength;
+        const int pngWidthOffset = 16;
+        int pos = pngWidthOffset;
 
         int width = 0;
         for (int i = 0; i < 4; ++i)
