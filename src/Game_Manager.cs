@@ -333,7 +333,7 @@ public class Game_Manager : MonoBehaviour {
     private string key_Start = "START";
     private string key_Finish = "FINISH";
     /// <summary>
-    /// Static, so it lives across scene loads and is never cleared here.
+    /// Static, so it lives across scene loads; Awake empties and refills it.
     /// </summary>
     public static List<int> initial_num = new List<int>();
     public static int[] For_order_num = new int[15];
