@@ -138,7 +138,7 @@ public class Option_Manager : MonoBehaviour
         collider_difficult_key = "Collider_Difficult"+playername;
         // The default 3 applies both on first run and for a player who has never saved a value.
         collider_difficult = SaveGame.Load<int>(collider_difficult_key, 3); //セーブされてるかはこれで判定もしている
-        collider_difficult_slider.value = (float) collider_difficult;
+        collider_difficult_slider.value = collider_difficult;
         collider_difficult_txt.text = collider_difficult.ToString();
 
         
@@ -213,11 +213,9 @@ public class Option_Manager : MonoBehaviour
         }
 
         // Tab 0 is shown first and every other panel is hidden.
-        int q = 0;
-         
         for (int i = 0; i < OptionTab_Panel.Length; i++)
         {
-            if (i == q)
+            if (i == 0)
             {
                 OptionTab_Button[i].GetComponent<Image>().color = on_color;
                 OptionTab_Panel[i].SetActive(true);
