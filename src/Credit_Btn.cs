@@ -30,7 +30,7 @@ public class Credit_Btn : MonoBehaviour
         CreditCamera.GetComponent<Animator>().SetBool("Zoom", true);
         
         Back_Btn.SetActive(true);
-        Select_SE.GetComponent<AudioSource>().Play();
+        Select_SE.Play();
     }
 
     public void Back_Btn_Clicked()
@@ -43,6 +43,6 @@ public class Credit_Btn : MonoBehaviour
         CreditCamera.GetComponent<Animator>().SetBool("Zoom", false);
 
         Back_Btn.SetActive(false);
-        Select_SE.GetComponent<AudioSource>().Play();
+        Select_SE.Play();
     }
 }
