@@ -51,8 +51,7 @@ public class Title_Manager : MonoBehaviour
         cautionContent_txt = GameObject.Find("Image_Select_Canvas/Caution_Panel/CautionContent_txt").GetComponent<Text>();
 
         // Uses a Windows-style separator under the working directory.
-        string RelativelyPath = Directory.GetCurrentDirectory()+"\\YOUR_RESOURCES\\";
-        imagepath_tmp.text = RelativelyPath;
+        imagepath_tmp.text = Directory.GetCurrentDirectory()+"\\YOUR_RESOURCES\\";
 
         Caution_Panel.SetActive(false);
         Image_Select_Canvas.SetActive(false);
@@ -70,8 +69,6 @@ public class Title_Manager : MonoBehaviour
         }
 
         framecount++;
-        // Not used for anything below.
-        float time = Time.realtimeSinceStartup - prevtime;
 
         if (Input.GetKeyDown(KeyCode.T))
         {        
