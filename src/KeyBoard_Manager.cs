@@ -6,7 +6,7 @@ using UnityEngine;
 public class KeyBoard_Manager : MonoBehaviour
 {
     //タイトル管理用オブジェクト
-    GameObject Option_Manager;
+    GameObject title_manager;
 
     Option_Manager option_manager;
     GameObject SE;
@@ -15,8 +15,8 @@ public class KeyBoard_Manager : MonoBehaviour
 
     void Awake()
     {
-        Option_Manager = GameObject.Find("Title_Manager");
-        option_manager = Option_Manager.GetComponent<Option_Manager>();
+        title_manager = GameObject.Find("Title_Manager");
+        option_manager = title_manager.GetComponent<Option_Manager>();
 
         //SE用
         SE = GameObject.Find("SE");

@@ -3,7 +3,7 @@ using UnityEngine;
 //パフォーマンステスト用の視線待機時間調整プログラム(矢印ボタン)
 public class Option_Arrow_Btn : MonoBehaviour
 {
-    GameObject Option_Manager;
+    GameObject title_manager;
     Option_Manager option_manager;
 
 
@@ -13,8 +13,8 @@ public class Option_Arrow_Btn : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        Option_Manager = GameObject.Find("Title_Manager");
-        option_manager = Option_Manager.GetComponent<Option_Manager>();
+        title_manager = GameObject.Find("Title_Manager");
+        option_manager = title_manager.GetComponent<Option_Manager>();
 
         //SE用
         SE = GameObject.Find("SE");

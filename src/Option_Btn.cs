@@ -11,7 +11,7 @@ public class Option_Btn : MonoBehaviour
 
     GameObject AudioSettingCanvas;
 
-    GameObject _Option_Manager;
+    GameObject title_manager;
 
     Option_Manager option_manager;
 
@@ -49,8 +49,8 @@ public class Option_Btn : MonoBehaviour
     {
         Canvas = GameObject.Find("Canvas");
 
-        _Option_Manager = GameObject.Find("Title_Manager");
-        option_manager = _Option_Manager.GetComponent<Option_Manager>();
+        title_manager = GameObject.Find("Title_Manager");
+        option_manager = title_manager.GetComponent<Option_Manager>();
 
 
 

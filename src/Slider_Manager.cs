@@ -7,14 +7,14 @@ using UnityEngine.UI;
 /// </summary>
 public class Slider_Manager : MonoBehaviour
 {
-    GameObject _Option_Manager;
+    GameObject title_manager;
     Option_Manager option_manager;
     Slider slider;
 
     void Start()
     {
-        _Option_Manager = GameObject.Find("Title_Manager");
-        option_manager = _Option_Manager.GetComponent<Option_Manager>();
+        title_manager = GameObject.Find("Title_Manager");
+        option_manager = title_manager.GetComponent<Option_Manager>();
         slider = GetComponent<Slider>();
     }
 
