@@ -19,7 +19,7 @@ public class Flashing_Text : MonoBehaviour {
     /// Set once the text has been reset to full opacity in the current cycle, so it is not reset
     /// every frame.
     /// </summary>
-    private bool one;
+    private bool opaque_set;
 
     /// <summary>
     /// Set once the text has been hidden after the gaze mouse turned on, so the reset runs once per
@@ -36,7 +36,7 @@ public class Flashing_Text : MonoBehaviour {
     {
         time = 0;
         color_alfa = 1;
-        one = false;
+        opaque_set = false;
         only_one_through = false;
         this_text = GetComponent<Text>();
         sceneJudge = false;
@@ -66,10 +66,10 @@ public class Flashing_Text : MonoBehaviour {
                     color_alfa = 1f;
                 }
 
-                if (time < 0.5 && !one)
+                if (time < 0.5 && !opaque_set)
                 {
                    this_text.color = new Color(0.2f, 0.2f, 0.2f, 1f);
-                    one = true;
+                    opaque_set = true;
                 }
                 else if (time >= 0.5 && color_alfa > 0f)
                 {
@@ -77,7 +77,7 @@ public class Flashing_Text : MonoBehaviour {
 
                     this_text.color = new Color(0.2f, 0.2f, 0.2f, color_alfa);
 
-                    one = false;
+                    opaque_set = false;
                 }
 
             }
@@ -89,7 +89,7 @@ public class Flashing_Text : MonoBehaviour {
 
                     time = 0f;
                     color_alfa = 1f;
-                    one = false;
+                    opaque_set = false;
 
                     only_one_through = true;
                 }
