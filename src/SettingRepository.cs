@@ -19,10 +19,10 @@ public class SettingRepository : UnityEngine.MonoBehaviour {
     private void Awake()
     {
         // dataPath plus "/.." resolves outside the data folder, next to the build.
-        Check_ExitFile(UnityEngine.Application.dataPath + SavePath);
+        Check_ExistFile(UnityEngine.Application.dataPath + SavePath);
     }
 
-    private static void Check_ExitFile(string path)
+    private static void Check_ExistFile(string path)
     {
         // path is a file path, so this directory check is true unless a folder has that exact
         // name; CreateDirectory on the parent is harmless when it already exists.
@@ -72,7 +72,7 @@ public class SettingRepository : UnityEngine.MonoBehaviour {
     public static string Load(GeneralSetting setting)
     {
         string full_path = UnityEngine.Application.dataPath + SavePath;
-        Check_ExitFile(full_path);
+        Check_ExistFile(full_path);
 
         return XElement.Load(full_path).Element(setting.ToString()).Value;
     }
