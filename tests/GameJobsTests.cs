@@ -13,7 +13,7 @@ using Color = UnityEngine.Color;
 
 namespace Tests
 {
-    // Jobs 15-19: the gaze mouse, screenshot, shortcut help, vibration and the in-game keys.
+    // The gaze mouse, screenshot, shortcut help, vibration and the in-game keys.
     // Quitting (which sends the helper "exit") ends the run, so it is checked from the start only.
     public class GameJobsTests
     {

@@ -9,7 +9,7 @@ using Color = UnityEngine.Color;
 namespace Tests
 {
     /// <summary>
-    /// Rules of the game's own classes that the jobs rest on (issue 3). HeatMap_Calc writes under
+    /// Rules of the game's own classes that the jobs rest on. HeatMap_Calc writes under
     /// YOUR_RECORD/&lt;player&gt; in the working directory, so each test uses a player of its own.
     /// </summary>
     public class HeatMapCalcTests : IDisposable

@@ -1,4 +1,4 @@
-// The rounds (jobs 10 to 14: modes 0, 1 and 2, the gaze record, the result) played through the
+// The rounds (modes 0, 1 and 2, the gaze record, the result) played through the
 // scenes as the start builds them, and the rules they rest on.
 using System;
 using System.Collections.Generic;
