@@ -316,7 +316,7 @@ public class GazeView : MonoBehaviour
         line_canvas.gameObject.GetComponent<Image>().sprite = spr_line;
         // The overlay needs the screenshot taken one second after start, so a request within
         // that second waits for it.
-        while (gazeViewSceenShot_1Second == null || !File.Exists(gazeViewSceenShot_1Second))
+        while (!File.Exists(gazeViewSceenShot_1Second))
         {
             yield return null;
         }

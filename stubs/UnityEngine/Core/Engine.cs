@@ -74,9 +74,9 @@ namespace UnityEngine
         // GameObjects go at the end of the frame; a texture or sprite holds nothing to free.
         internal static void Destroy(Object obj)
         {
-            if (obj is GameObject)
+            if (obj is GameObject gameObject)
             {
-                s_Destroy.Add((GameObject)obj);
+                s_Destroy.Add(gameObject);
             }
             else
             {
