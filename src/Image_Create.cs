@@ -425,12 +425,13 @@ public class Image_Create : MonoBehaviour
     }
 
     /// <summary>
-    /// A chosen folder is saved as its base folder and its subfolder name, the form Load_Image
-    /// reads back.
+    /// A chosen folder is saved whole as the base folder, with an empty subfolder name, the form
+    /// Load_Image reads back. DirectoryManager writes the base folders again on the next title
+    /// load, and the empty name, which no dropdown lists, then selects index 0.
     /// </summary>
     private void Save_Folder(string path_key, string select_key, string folder)
     {
-        SaveGame.Save(path_key, Path.GetDirectoryName(folder) + "/");
-        SaveGame.Save(select_key, Path.GetFileName(folder));
+        SaveGame.Save(path_key, folder + "/");
+        SaveGame.Save(select_key, "");
     }
 }

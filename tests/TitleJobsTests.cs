@@ -320,10 +320,21 @@ namespace Tests
                 Play.Do("select Image_Select_Canvas/All_Dropdown " + all.options.FindIndex(o => o.text == "Mine"));
                 Assert.Equal(3, Image_Create.Hit_The_All_path.Count);
                 Assert.Equal("Mine", SaveGame.Load("all_dropdown_select", ""));
+
+                // A folder chosen in the dialog outside YOUR_RESOURCES, then the title again.
+                Object.FindObjectOfType<Image_Create>().Folder_path_Change_All(Pictures("../MyDogs", 6));
+                Assert.Equal(6, Image_Create.Hit_The_All_path.Count);
+                ReloadTitle();
+                Play.Do("click Canvas/Image_Select_btn");
+                all = Play.Get<TMP_Dropdown>("Image_Select_Canvas/All_Dropdown");
+                Assert.Equal(new[] { "Mine", "Sample" }, all.options.Select(o => o.text).OrderBy(s => s));
+                Assert.NotEmpty(Image_Create.Hit_The_All_path);
+                Assert.NotEmpty(Image_Create.Same_Correct_path);
             }
             finally
             {
                 Directory.Delete(Res("All/Mine"), true);
+                Directory.Delete(Res("../MyDogs"), true);
             }
         }
 
